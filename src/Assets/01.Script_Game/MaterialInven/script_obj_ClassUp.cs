@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using OwlCodeExtensions;
-using Vectrosity;
 using OwlDataAssetComponent;
-using SimpleAESExtension;
 
 public class script_obj_ClassUp : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnitySQLite;
 using OwlDataAssetComponent;
-using Vectrosity;
 using OwlCodeExtensions;
 
 public class script_obj_Collection : MonoBehaviour {

@@ -161,7 +161,7 @@ public class SceneControl : MonoBehaviour {
 		if(a_input_msg != null){
 			tempWindow.GetComponent<script_obj_WindowAlert>().ShowMsgWindow(a_input_msg, MainSystem.Load_StringFromTextDB(a_btn_id));
 		} else {
-			tempWindow.GetComponent<script_obj_WindowAlert>().ShowWindow(a_str_id, a_btn_id);
+			tempWindow.GetComponent<script_obj_WindowAlert>().ShowWindow(a_str_id, a_btn_id, null, null);
 		}
 	}
 
@@ -288,7 +288,7 @@ public class SceneControl : MonoBehaviour {
 		// obj_Object Instance
 		if(!GameObject.Find("Panel_Shop(Clone)")){
 			GameObject tempShop = Instantiate(set_obj_List["m_obj_Shop"], new Vector3(0, 2000, 0), Quaternion.identity) as GameObject;
-			tempShop.GetComponent<script_obj_Shop>().ShowWindow();
+			tempShop.GetComponent<script_obj_ShopMart_Item>().ShowWindow();
 		}
 	}
 	

@@ -155,6 +155,7 @@ public class Memory
 	public GameObject OBJ_Connect = null;
 	// 열려있는 창들 리스트
 	public bool[] OpenWindow = new bool[4];
+	public enum WindowName { EQUIPMENT, QUEST, MENU }
 	// GPGS 얼럿 상태
 	public bool GPGS_Alert_Show = false;
 	// 지금 보고있는 씬

@@ -1,5 +1,5 @@
 using FirebaseCSharp;
-using GarbeNorExtensions;
+using OwlCodeExtensions;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using GarbeNorExtensions;
+using OwlCodeExtensions;
 using Prime31;
 
 public class script_obj_Dorong : MonoBehaviour {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GarbeNorExtensions;
+using OwlCodeExtensions;
 
 public class script_obj_Equipment : MonoBehaviour {
 

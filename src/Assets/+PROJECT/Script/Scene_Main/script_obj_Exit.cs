@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GarbeNorExtensions;
 
 public class script_obj_Exit : MonoBehaviour {
 	public GameObject m_Panel;

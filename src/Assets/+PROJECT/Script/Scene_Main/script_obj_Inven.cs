@@ -1,5 +1,5 @@
 using UnityEngine;
-using GarbeNorExtensions;
+using OwlCodeExtensions;
 using System;
 using System.Collections.Generic;
 

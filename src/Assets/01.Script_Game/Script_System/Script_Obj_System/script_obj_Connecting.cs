@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnitySQLite;
 
 
 public class script_obj_Connecting : MonoBehaviour {

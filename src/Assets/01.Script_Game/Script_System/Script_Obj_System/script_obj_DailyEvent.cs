@@ -1,7 +1,6 @@
 using UnityEngine;
 using OwlDataAssetComponent;
 using System.Collections.Generic;
-using SimpleAESExtension;
 using OwlCodeExtensions;
 
 public class script_obj_DailyEvent : MonoBehaviour {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using OwlCodeExtensions;
 
 public class script_scene_Camp : MonoBehaviour 
 {

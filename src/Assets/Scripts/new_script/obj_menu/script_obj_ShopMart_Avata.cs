@@ -143,7 +143,7 @@ public class script_obj_ShopMart_Avata : MonoBehaviour
 					img_item.gameObject.SetActive(true);
 					img_item.spriteName = MainSystem.Load_ImageHeadSprite(m_gen_List[n]["item_id"]);
 					btn_buy.transform.FindChild("Label_Price").GetComponent<UILabel>().text = m_gen_List[n]["price_value"];
-					btn_buy.transform.FindChild("price_icon").GetComponent<UISprite>().spriteName = MainSystem.Load_IconSprite(m_gen_List[n]["price_type"]);
+					btn_buy.transform.FindChild("price_icon").GetComponent<UISprite>().spriteName = MainSystem.Load_IconSprite(m_gen_List[n]["price_type"], null);
 					if(m_gen_List[n]["state"] == "-")
 					{
 						img_new.gameObject.SetActive(false);
@@ -226,7 +226,7 @@ public class script_obj_ShopMart_Avata : MonoBehaviour
 			m_Info_Btn_Use.SetActive(false);
 			m_Info_Btn_Get.SetActive(false);
 			m_Info_Price_Value.text = m_select_db["price_value"];
-			m_Info_Price_Icon.spriteName = MainSystem.Load_IconSprite(m_select_db["price_type"]);
+			m_Info_Price_Icon.spriteName = MainSystem.Load_IconSprite(m_select_db["price_type"], null);
 		}else
 		{
 			m_Info_Avata_Body.color = new Color(0f,0f,0f);

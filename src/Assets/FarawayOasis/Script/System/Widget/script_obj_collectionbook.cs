@@ -1,4 +1,5 @@
 using UnityEngine;
+using OwlCodeExtensions;
 
 public class script_obj_collectionbook : MonoBehaviour 
 {

@@ -339,6 +339,7 @@ public class script_scene_Logo : MonoBehaviour
 
 		m_lbl_Warning.text = temp;
 		m_lbl_Warning.gameObject.SetActive (true);
+		Invoke ("OnComplete_LogoEnd", 3f);
 	}
 
 	private string Get_Version_Text_ById(string text_id)

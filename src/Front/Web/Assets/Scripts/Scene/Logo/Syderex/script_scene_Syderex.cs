@@ -54,8 +54,6 @@ public class script_scene_Syderex : MonoBehaviour
 		Memory.Instance.DB_Update = m_update_db;
 		Memory.Instance.GUESTMODE = m_guestmode;
 
-		OwlDataAssetComponent.OwlDataAssetManager.Instance.SetDeviceLanguage( Memory.Instance.Device_Language );
-
 		if( m_testmode == true )
 		{
 			if( Application.systemLanguage == SystemLanguage.Korean )
@@ -72,6 +70,8 @@ public class script_scene_Syderex : MonoBehaviour
 			Memory.Instance.Server_URL = "http://api.gameserver.example:15000";
 			Memory.Instance.Device_Language = "Eng";
 		}
+
+		OwlDataAssetComponent.OwlDataAssetManager.Instance.SetDeviceLanguage( Memory.Instance.Device_Language );
 
 		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Scene_Update");
 	}

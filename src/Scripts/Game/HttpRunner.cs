@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Runs HttpManager's coroutines.
+public class HttpRunner : MonoBehaviour
+{
+}
