@@ -161,6 +161,8 @@ public class Player
 		{
 			if (c is UILabel label && label.enabled && !string.IsNullOrEmpty(label.text))
 				a_sb.Append("  " + a_path + a_obj.name + ": " + label.text.Replace("\r", "").Replace("\n", " / ") + "\n");
+			else if (c is UIButton button && button.enabled)
+				a_sb.Append("  " + a_path + a_obj.name + " [button]\n");
 			else if (c is UISprite sprite && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
 				a_sb.Append("  " + a_path + a_obj.name + " <" + sprite.spriteName + ">\n");
 		}

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using static Builder;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public const string First = "Scene_Syderex";
 
@@ -24,12 +24,48 @@ public static class Scenes
 			case "Scene_Update": Update(); break;
 			case "Scene_Title": Title(); break;
 			case "Scene_Regist": Regist(); break;
-			case "Scene_Camp": Camp(); break;
-			case "Scene_Field": Field(); break;
+			case "Scene_Camp": CampScene(); break;
+			case "Scene_Field": FieldScene(); break;
 			default: throw new ArgumentException("no scene " + a_name);
 		}
+		Areas(a_name, null);
 		Finish();
 	}
+
+	// A window prefab, laid out once by the area it belongs to.
+	static GameObject Win(string a_name, Type a_script)
+	{
+		bool made = !Made(a_name);
+		GameObject win = Prefab(a_name, a_script);
+		if (made) Areas(a_name, win);
+		return win;
+	}
+
+	// Each area lays out its own windows and scene objects in its file under host/Areas/: called with a window's
+	// prefab when it is made, and with a_win null when a scene is built.
+	static void Areas(string a_name, GameObject a_win)
+	{
+		Start(a_name, a_win);
+		Camp(a_name, a_win);
+		Talk(a_name, a_win);
+		Cook(a_name, a_win);
+		Items(a_name, a_win);
+		Store(a_name, a_win);
+		Npcs(a_name, a_win);
+		Letters(a_name, a_win);
+		Options(a_name, a_win);
+		Field(a_name, a_win);
+	}
+	static partial void Start(string a_name, GameObject a_win);
+	static partial void Camp(string a_name, GameObject a_win);
+	static partial void Talk(string a_name, GameObject a_win);
+	static partial void Cook(string a_name, GameObject a_win);
+	static partial void Items(string a_name, GameObject a_win);
+	static partial void Store(string a_name, GameObject a_win);
+	static partial void Npcs(string a_name, GameObject a_win);
+	static partial void Letters(string a_name, GameObject a_win);
+	static partial void Options(string a_name, GameObject a_win);
+	static partial void Field(string a_name, GameObject a_win);
 
 	// Managers that live across scenes (DontDestroyOnLoad): made by the first scene that has them, once.
 	static void Managers()
@@ -72,7 +108,10 @@ public static class Scenes
 			.Set("m_init_GamePlayService", Prefab("GooglePlayManager", typeof(GooglePlayManager)));
 		Obj("FirebaseManager", typeof(FirebaseManager));
 		Obj("UI Root/Title_GameTitle").AddComponent<UISprite>().spriteName = "title";
-		GameObject title = Obj("Scene_Title");
+		GameObject title = Obj("Scene_Title")
+			.Set("m_image_tex", Obj("Scene_Title/m_image_Notice/m_image_tex").AddComponent<UITexture>())
+			.Set("m_image_link", Obj("Scene_Title/m_image_Notice/m_image_link").AddComponent<UIButton>().gameObject)
+			.Set("m_image_link_text", Obj("Scene_Title/m_image_Notice/m_image_link/m_image_link_text").AddComponent<UILabel>());
 		foreach (string npc in new[] { "m_npc_banx", "m_npc_zen", "m_npc_jang", "m_npc_fung", "m_npc_barim", "m_npc_mang", "m_npc_bird", "m_npc_yankee", "m_image_Notice" })
 			title.transform.Find(npc).gameObject.SetActive(false);
 	}
@@ -83,7 +122,7 @@ public static class Scenes
 		Obj("Scene_Regist", typeof(script_scene_Regist), typeof(ServerTime));
 	}
 
-	static void Camp()
+	static void CampScene()
 	{
 		Common();
 		Obj("ServerTime", typeof(ServerTime));
@@ -101,7 +140,7 @@ public static class Scenes
 			.Set("m_obj_Menu_Camp", Obj("UI Root/Panel_MainCamp").GetComponent<script_obj_Menu_Camp>());
 	}
 
-	static void Field()
+	static void FieldScene()
 	{
 		Common();
 		Obj("ServerTime", typeof(ServerTime));
@@ -111,42 +150,43 @@ public static class Scenes
 	// What every scene with windows has: the UI root and cameras, the window factory with its prefabs.
 	static void Common()
 	{
+		Obj("FX_LevelUp/m_btn_close").SetActive(false);
 		Obj("UI Root");
 		Obj("UI_Camera");
 		Obj("NPC_Talk_Camera");
 		Obj("SceneControl", typeof(SceneControl))
 			.Set("m_script_Levelup", Obj("FX_LevelUp", typeof(script_fx_levelup)).GetComponent<script_fx_levelup>())
-			.Set("m_obj_RegistPlayer", Prefab("Panel_Regist_Player", typeof(script_obj_RegistPlayer)))
-			.Set("m_obj_NotificateWindow", Prefab("Panel_Notificate", typeof(script_obj_WindowNotificate)))
-			.Set("m_obj_AlertWindow", Prefab("Panel_Alert", typeof(script_obj_WindowAlert)))
-			.Set("m_obj_ConfrimWindow", Prefab("Panel_Confirm", typeof(script_obj_WindowConfrim)))
-			.Set("m_obj_CongratulationWindow", Prefab("Panel_Congratulation", typeof(script_obj_WindowAlert)))
-			.Set("m_obj_ItemInfoWindow", Prefab("Panel_ItemInfo", typeof(script_obj_ItemInfo)))
-			.Set("m_obj_StoreWindow", Prefab("Panel_Store", typeof(script_obj_Store)))
-			.Set("m_obj_ClassUpWindow", Prefab("Panel_Class_Up", typeof(script_obj_ClassUp)))
-			.Set("m_obj_LatterList", Prefab("Panel_Latter_List", typeof(script_obj_LatterList)))
-			.Set("m_obj_EquipWindow", Prefab("Panel_Equipment", typeof(script_obj_Equipment)))
-			.Set("m_obj_InvenWindow", Prefab("Panel_Inven", typeof(script_obj_Inven)))
-			.Set("m_obj_CookWindow", Prefab("Panel_Cook", typeof(script_obj_cook)))
-			.Set("m_obj_Hair", Prefab("Panel_Shop_Hair", typeof(script_obj_ShopMart_Avata)))
-			.Set("m_obj_Mart", Prefab("Panel_Shop_Mart", typeof(script_obj_ShopMart_Item)))
-			.Set("m_obj_FieldList", Prefab("Panel_FieldList", typeof(script_obj_field_list)))
-			.Set("m_obj_FieldResult", Prefab("Panel_FieldResult", typeof(script_obj_field_Result)))
-			.Set("m_obj_CookResult", Prefab("Panel_CookResult", typeof(script_obj_cook_result)))
-			.Set("m_obj_CookUpgrade", Prefab("Panel_Cook_Upgrade", typeof(script_obj_tool_upgrade_info)))
-			.Set("m_obj_Option", Prefab("Panel_Option", typeof(script_obj_Option)))
-			.Set("m_obj_Record", Prefab("Panel_Record", typeof(script_obj_Record)))
-			.Set("m_obj_History", Prefab("Panel_History", typeof(script_obj_History)))
-			.Set("m_obj_Menu", Prefab("Panel_Menu", typeof(script_panel_Menu)))
-			.Set("m_obj_Mail", Prefab("Panel_Mail", typeof(script_obj_Mail)))
-			.Set("m_obj_Tuto", Prefab("Panel_Tuto", typeof(script_obj_tutorial)))
-			.Set("m_obj_Dorong", Prefab("Panel_Dorong_Ads", typeof(script_obj_Dorong)))
-			.Set("m_obj_Dogam", Prefab("Panel_CollectionBook", typeof(script_obj_collectionbook)))
-			.Set("m_obj_NpcTalkWindow", Prefab("Panel_NPC_Talk", typeof(script_npc_talk)))
-			.Set("m_obj_Staff", Prefab("Panel_Staff", typeof(script_staff)))
-			.Set("m_obj_Review", Prefab("Panel_Review", typeof(script_obj_review)))
-			.Set("m_obj_SnsShare", Prefab("Panel_SNS", typeof(script_obj_SNS)))
-			.Set("m_obj_Connect", Prefab("Panel_Connecting", typeof(script_obj_Connecting)))
-			.Set("m_obj_Quit", Prefab("Panel_Exit", typeof(script_obj_Exit)));
+			.Set("m_obj_RegistPlayer", Win("Panel_Regist_Player", typeof(script_obj_RegistPlayer)))
+			.Set("m_obj_NotificateWindow", Win("Panel_Notificate", typeof(script_obj_WindowNotificate)))
+			.Set("m_obj_AlertWindow", Win("Panel_Alert", typeof(script_obj_WindowAlert)))
+			.Set("m_obj_ConfrimWindow", Win("Panel_Confirm", typeof(script_obj_WindowConfrim)))
+			.Set("m_obj_CongratulationWindow", Win("Panel_Congratulation", typeof(script_obj_WindowAlert)))
+			.Set("m_obj_ItemInfoWindow", Win("Panel_ItemInfo", typeof(script_obj_ItemInfo)))
+			.Set("m_obj_StoreWindow", Win("Panel_Store", typeof(script_obj_Store)))
+			.Set("m_obj_ClassUpWindow", Win("Panel_Class_Up", typeof(script_obj_ClassUp)))
+			.Set("m_obj_LatterList", Win("Panel_Latter_List", typeof(script_obj_LatterList)))
+			.Set("m_obj_EquipWindow", Win("Panel_Equipment", typeof(script_obj_Equipment)))
+			.Set("m_obj_InvenWindow", Win("Panel_Inven", typeof(script_obj_Inven)))
+			.Set("m_obj_CookWindow", Win("Panel_Cook", typeof(script_obj_cook)))
+			.Set("m_obj_Hair", Win("Panel_Shop_Hair", typeof(script_obj_ShopMart_Avata)))
+			.Set("m_obj_Mart", Win("Panel_Shop_Mart", typeof(script_obj_ShopMart_Item)))
+			.Set("m_obj_FieldList", Win("Panel_FieldList", typeof(script_obj_field_list)))
+			.Set("m_obj_FieldResult", Win("Panel_FieldResult", typeof(script_obj_field_Result)))
+			.Set("m_obj_CookResult", Win("Panel_CookResult", typeof(script_obj_cook_result)))
+			.Set("m_obj_CookUpgrade", Win("Panel_Cook_Upgrade", typeof(script_obj_tool_upgrade_info)))
+			.Set("m_obj_Option", Win("Panel_Option", typeof(script_obj_Option)))
+			.Set("m_obj_Record", Win("Panel_Record", typeof(script_obj_Record)))
+			.Set("m_obj_History", Win("Panel_History", typeof(script_obj_History)))
+			.Set("m_obj_Menu", Win("Panel_Menu", typeof(script_panel_Menu)))
+			.Set("m_obj_Mail", Win("Panel_Mail", typeof(script_obj_Mail)))
+			.Set("m_obj_Tuto", Win("Panel_Tuto", typeof(script_obj_tutorial)))
+			.Set("m_obj_Dorong", Win("Panel_Dorong_Ads", typeof(script_obj_Dorong)))
+			.Set("m_obj_Dogam", Win("Panel_CollectionBook", typeof(script_obj_collectionbook)))
+			.Set("m_obj_NpcTalkWindow", Win("Panel_NPC_Talk", typeof(script_npc_talk)))
+			.Set("m_obj_Staff", Win("Panel_Staff", typeof(script_staff)))
+			.Set("m_obj_Review", Win("Panel_Review", typeof(script_obj_review)))
+			.Set("m_obj_SnsShare", Win("Panel_SNS", typeof(script_obj_SNS)))
+			.Set("m_obj_Connect", Win("Panel_Connecting", typeof(script_obj_Connecting)))
+			.Set("m_obj_Quit", Win("Panel_Exit", typeof(script_obj_Exit)));
 	}
 }

@@ -11,7 +11,7 @@ public class script_scene_Regist : MonoBehaviour {
         if (m_ServerTime == null)
             m_ServerTime = GameObject.FindObjectOfType(typeof(ServerTime)) as ServerTime;
         m_ServerTime.ConnectServerTime();
-        
+        StartRegistScene();
 	}
 
     public void StartRegistScene()
