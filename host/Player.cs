@@ -12,7 +12,7 @@ public class Player
 	public static readonly string[] Help = {
 		"show                        the screen: active windows, their visible labels and sprites",
 		"click <object> [method] [argument]   a tap: SendMessage(method, default OnClick) to the object's scripts",
-		"set <object> <value>        an input, slider or toggle takes the value",
+		"set <object> <value>        an input, slider or toggle takes the value; a scroll panel scrolls to that offset",
 		"key escape                  the back key",
 		"wait <seconds>              time passes",
 		"quit",
@@ -100,9 +100,10 @@ public class Player
 				string[] s = a_line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 				GameObject go = s.Length > 2 ? Find(s[1]) : null;
 				if (go == null) return "no " + (s.Length > 1 ? s[1] : "object") + " on the screen\n";
-				if (go.GetComponent<UIInput>() is UIInput input && go.GetComponents<Component>().Any(c => c is UIInput)) input.value = s[2];
+				if (go.GetComponents<Component>().OfType<UIInput>().FirstOrDefault() is UIInput input) input.value = s[2];
 				else if (go.GetComponents<Component>().OfType<UISlider>().FirstOrDefault() is UISlider slider) slider.value = float.Parse(s[2]);
 				else if (go.GetComponents<Component>().OfType<UIToggle>().FirstOrDefault() is UIToggle toggle) toggle.value = s[2] == "on" || s[2] == "true" || s[2] == "1";
+				else if (go.GetComponents<Component>().OfType<UIPanel>().FirstOrDefault() is UIPanel panel) panel.clipOffset = new Vector2(float.Parse(s[2]), panel.clipOffset.y);
 				else return s[1] + " takes no value\n";
 				Engine.Frame();
 				return "";
@@ -161,6 +162,12 @@ public class Player
 		{
 			if (c is UILabel label && label.enabled && !string.IsNullOrEmpty(label.text))
 				a_sb.Append("  " + a_path + a_obj.name + ": " + label.text.Replace("\r", "").Replace("\n", " / ") + "\n");
+			else if (c is UIInput input)
+				a_sb.Append("  " + a_path + a_obj.name + " [input: " + input.value + "]\n");
+			else if (c is UISlider slider)
+				a_sb.Append("  " + a_path + a_obj.name + " [slider: " + slider.value + "]\n");
+			else if (c is UIToggle toggle)
+				a_sb.Append("  " + a_path + a_obj.name + " [toggle: " + (toggle.value ? "on" : "off") + "]\n");
 			else if (c is UIButton button && button.enabled)
 				a_sb.Append("  " + a_path + a_obj.name + " [button]\n");
 			else if (c is UISprite sprite && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))

@@ -130,7 +130,7 @@ public static partial class Scenes
 		Obj("IGAWDAManager", typeof(IGAWDAManager));
 		Obj("UI Root/Panel_Top", typeof(script_obj_Menu_Top)).Size("m_btn_AddCoast", 3);
 		Obj("UI Root/Panel_MainCamp", typeof(script_obj_Menu_Camp))
-			.Set("m_obj_UserAvata", Obj("UI Root/Panel_MainCamp/m_obj_UserAvata", typeof(script_player_avata_UI)));
+			.Set("m_obj_UserAvata", Obj("UI Root/Panel_MainCamp/m_obj_UserAvata", typeof(script_player_avata_UI)).GetComponent<script_player_avata_UI>());
 		Obj("UI Root/Panel_CampNpc", typeof(script_obj_NpcMenu));
 		Obj("UI Root/Panel_CampMenu");
 		Obj("UI Root/Panel_Dorong");

@@ -1,0 +1,15 @@
+// The registration window: the avatar list to scroll through and the name input.
+using UnityEngine;
+using static Builder;
+
+public static partial class Scenes
+{
+	static partial void Start(string a_name, GameObject a_win)
+	{
+		if (a_name != "Panel_Regist_Player") return;
+		for (int i = 0; i < 3; i++)
+			a_win.transform.Find("m_list_grid/avata_" + i + "/UISprite_Face").gameObject.AddComponent<UISprite>();
+		a_win.OnChange<UIInput>("m_Panel/m_input_name", "OnChanged_PlayerName");
+		a_win.transform.Find("m_Panel/m_btn_RegistConfirm").gameObject.AddComponent<UIButton>();
+	}
+}
