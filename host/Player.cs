@@ -67,8 +67,14 @@ public class Player
 		foreach (FieldInfo f in typeof(Memory).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			f.SetValue(Memory.Instance, f.GetValue(fresh));
 		foreach (Type t in a_game.GetTypes())
-			if (t.TypeInitializer != null && !t.IsGenericTypeDefinition && t != typeof(Memory))
-				t.TypeInitializer.Invoke(null, null);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (f.IsLiteral || t.IsGenericTypeDefinition) continue;
+				object v = f.GetValue(null);
+				if (v is System.Collections.IDictionary d) d.Clear();
+				else if (v is System.Collections.IList l && !(v is Array)) l.Clear();
+				else if (v is UnityEngine.Object && !f.IsInitOnly) f.SetValue(null, null);
+			}
 	}
 
 	public string Run(string a_line)

@@ -53,7 +53,7 @@ public class script_scene_Title : MonoBehaviour
 		
 		///////////////////////////
 		IgaworksUnityAOS.IgaworksUnityPluginAOS.LiveOps.requestPopupResource();
-		IgaworksUnityAOS.IgaworksUnityPluginAOS.LiveOps.enableService(!Load.LoadBool("PushSetting"));
+		IgaworksUnityAOS.IgaworksUnityPluginAOS.LiveOps.enableService(!Load.LoadBool("PushSettingDisable"));
 		
 		//check guest login
 		string loadStr = Load.LoadString(new SimpleAES().Encrypt("CONFIRMED_GUESTMODE"));
@@ -155,7 +155,7 @@ public class script_scene_Title : MonoBehaviour
 			if(MainSystem.Load_SettingDB("setting_notice_image_type") == "0"){
 				IgaworksUnityAOS.IgaworksUnityPluginAOS.LiveOps.showPopUp(MainSystem.Load_SettingDB("setting_notice_image_igaw_key"));
 			}
-			else if(MainSystem.Load_SettingDB("setting_notice_type") == "1"){
+			else if(MainSystem.Load_SettingDB("setting_notice_image_type") == "1"){
 				string t_os_str = "Android";
 				t_os_str = "Android";
 				string t_str = string.Format("{0}/AssetBundles_{1}/{2}/{3}",
