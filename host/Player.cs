@@ -182,7 +182,7 @@ public class Player
 		for (int i = 0; i < a_obj.transform.childCount; i++)
 		{
 			GameObject child = a_obj.transform.GetChild(i).gameObject;
-			if (child.activeSelf) Draw(child, a_path + a_obj.name + "/", a_sb);
+			if (child.activeSelf && child.transform.localScale.x != 0 && child.transform.localScale.y != 0) Draw(child, a_path + a_obj.name + "/", a_sb);
 		}
 	}
 }
