@@ -1,6 +1,5 @@
 // The inventory with its slots and bag upgrade, the item info popup with its sell slider, the equipment window with its
 // gear slots and gear bag, and the collection book with its info popups.
-using System;
 using UnityEngine;
 using static Builder;
 
@@ -46,7 +45,7 @@ public static partial class Scenes
 		foreach (GameObject worn in new[] { equip.m_obj_weapon_main, equip.m_obj_weapon_sub, equip.m_obj_equip_head, equip.m_obj_equip_body })
 		{
 			GearSlot(worn);
-			worn.transform.Find("NoneEquip").gameObject.AddComponent<UILabel>().text = "-";
+			worn.transform.Find("NoneEquip").gameObject.AddComponent<UILabel>().text = "Nothing worn";
 		}
 		string[] tabs = { "Main tool", "Sub tool", "Hat", "Outfit" };
 		for (int i = 0; i < 4; i++)
@@ -67,7 +66,7 @@ public static partial class Scenes
 		script_obj_collectionbook book = a_win.GetComponent<script_obj_collectionbook>();
 		for (int i = 0; i < 6; i++)
 		{
-			GameObject slot = Slot(book.m_grid.gameObject, "slot_" + i, new[] { "Number_BG/Number", "Name" }, "Icon", "monster");
+			GameObject slot = Slot(book.m_grid.gameObject, "slot_" + i, new[] { "Number", "Name" }, "Icon", "monster");
 			slot.transform.Find("Slot_Empty").gameObject.AddComponent<UISprite>().spriteName = "slot_empty";
 		}
 		string[] tabs = { "Materials", "Items", "Monsters" };

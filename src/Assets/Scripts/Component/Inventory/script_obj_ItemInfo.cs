@@ -139,7 +139,7 @@ public class script_obj_ItemInfo : MonoBehaviour {
 
 	// ------------------------------ Button Action :: START ------------------------------ \\
 	public void OnChange_SellCount (float a_value) {
-		m_set_sell_count = Mathf.FloorToInt (a_value * m_item_have_count);
+		m_set_sell_count = Mathf.RoundToInt (a_value * m_item_have_count);
 		m_set_sell_price = m_set_sell_count * m_item_price;
 
 		m_lbl_sell_count.text = m_set_sell_count.ToString ();
