@@ -154,7 +154,7 @@ public class Player
 		StringBuilder sb = new StringBuilder();
 		foreach (GameObject root in Engine.SceneObjects)
 		{
-			if (root == null || !root.activeSelf) continue;
+			if (root == null || !root.activeSelf || root.transform.localScale.x == 0 || root.transform.localScale.y == 0) continue;
 			StringBuilder lines = new StringBuilder();
 			Draw(root, "", lines);
 			if (lines.Length > 0) sb.Append("[" + root.name + "]\n").Append(lines);

@@ -133,6 +133,11 @@ public class script_obj_recipe_slot : MonoBehaviour
                         {
                             shortCount = 0;
                         }
+                        else if (haveCount > 0)
+                        {
+                            mateData["need_count"] = haveCount.ToString();
+                            this.m_sub_mate_list.Add(mateData);
+                        }
                         this.m_set_price += shortCount * mateData["price"].ToInt();
                     }
                     else

@@ -43,7 +43,7 @@ public class script_obj_tool_upgrade_info : MonoBehaviour
     public void ShowWindow(string a_tool_name)
     {
         script_system_Sound.PlaySE_ID(3);
-        Memory.Instance.OpenWindow[0] = true;
+        Memory.Instance.OpenWindow[1] = true;
         this.m_tool_name = a_tool_name;
         base.transform.parent = GameObject.Find("UI Root").transform;
         base.transform.localPosition = new Vector2(0f, 0f);
@@ -75,13 +75,14 @@ public class script_obj_tool_upgrade_info : MonoBehaviour
     public void CloseWindow()
     {
         script_system_Sound.PlaySE_ID(0);
+        Memory.Instance.OpenWindow[1] = false;
         AdMobAndroid.hideBanner(true);
         UnityEngine.Object.Destroy(base.gameObject);
     }
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape) && !Memory.Instance.SVConnecting && Memory.Instance.OpenWindow[0] && !Memory.Instance.OpenWindow[1] && !Memory.Instance.OpenWindow[2])
+        if (Input.GetKeyDown(KeyCode.Escape) && !Memory.Instance.SVConnecting && Memory.Instance.OpenWindow[1] && !Memory.Instance.OpenWindow[2])
         {
             this.CloseWindow();
         }
@@ -141,7 +142,7 @@ public class script_obj_tool_upgrade_info : MonoBehaviour
             {
                 if (recipes[i]["tool"] == this.m_tool_name)
                 {
-                    recipeNames += string.Format("{0},", recipes[i]["name"]);
+                    recipeNames += string.Format("{0},", recipes[i]["name"].Replace("{0}", string.Empty).Trim());
                     recipeCount++;
                 }
             }
