@@ -25,5 +25,4 @@ public static partial class Scenes
 		}
 		a_win.Set("m_obj_admin", admin);
 	}
-
 }

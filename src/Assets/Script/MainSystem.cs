@@ -522,6 +522,7 @@ public static class MainSystem
 
 	public static void Load_FieldBox()
 	{
+		Memory.Instance.User_FieldBox.Clear();
 		string [] load_list = Load.LoadStringArray (new SimpleAES ().Encrypt("User_FieldBox"));
 		if (load_list == null)
 		    return;
@@ -692,6 +693,7 @@ public static class MainSystem
 
 	public static void Load_CreateShopList()
 	{
+		Memory.Instance.User_ShopCreateList.Clear();
 		string [] load_list = Load.LoadStringArray (new SimpleAES ().Encrypt("User_CreateShopList"));
 		if (load_list == null)
 			return;
@@ -728,6 +730,7 @@ public static class MainSystem
 	public static void Load_DogamFromLocal(string a_categori)
 	{
 		if (a_categori == "mate") {
+			Memory.Instance.User_Dogam_Mate.Clear();
 			string [] load_list = Load.LoadStringArray (new SimpleAES ().Encrypt ("User_DogamMate"));
 			if (load_list == null)
 				return;
@@ -738,6 +741,7 @@ public static class MainSystem
 		}
 
 		if (a_categori == "monster") {
+			Memory.Instance.User_Dogam_Monster.Clear();
 			string [] load_list = Load.LoadStringArray (new SimpleAES ().Encrypt ("User_DogamMonster"));
 			if (load_list == null)
 				return;

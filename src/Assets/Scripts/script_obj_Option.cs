@@ -246,7 +246,7 @@ public class script_obj_Option : MonoBehaviour
     public void OnClick_Push(bool a_value)
     {
         script_system_Sound.PlaySE_ID(0);
-        IgaworksUnityPluginAOS.LiveOps.enableService(!a_value);
+        IgaworksUnityPluginAOS.LiveOps.enableService(a_value);
         Save.SaveBool("PushSettingDisable", !a_value);
     }
 

@@ -400,7 +400,8 @@ public class script_obj_Store : MonoBehaviour
 		
 		ShowBlock(false);
 		Debug.Log("Save_UserData : Buy item => " + buy_item_data["get_type"]);
-		ReceiptConsumeServer();
+		if (buy_item_data["coast_type"] == "iap" && buy_item_data["get_type"] != "system")
+			ReceiptConsumeServer();
 	}
 	
 	// 영수증 소모 처리

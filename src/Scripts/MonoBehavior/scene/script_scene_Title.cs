@@ -40,6 +40,8 @@ public class script_scene_Title : MonoBehaviour
 		{
 			Instantiate(m_init_GamePlayService);
 		}	// if(!GameObject.Find("GooglePlayManager(Clone)"))
+		else
+			CheckGooglePlaySign();
 		
 		CheckNPC();
 		
