@@ -74,6 +74,8 @@ public class Player
 				if (v is System.Collections.IDictionary d) d.Clear();
 				else if (v is System.Collections.IList l && !(v is Array)) l.Clear();
 				else if (v is UnityEngine.Object && !f.IsInitOnly) f.SetValue(null, null);
+				else if ((f.FieldType.IsPrimitive || f.FieldType == typeof(string) || f.FieldType == typeof(DateTime)) && !f.IsInitOnly && f.Name != "AREA_ID_EXPLORATION")
+					f.SetValue(null, f.FieldType == typeof(string) ? null : Activator.CreateInstance(f.FieldType)); // all start at their defaults but this unread constant
 			}
 	}
 

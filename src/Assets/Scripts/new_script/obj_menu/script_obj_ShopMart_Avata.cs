@@ -37,6 +37,7 @@ public class script_obj_ShopMart_Avata : MonoBehaviour
 		transform.parent = GameObject.Find("UI Root").transform;
 		transform.localPosition = new Vector2(0,0);
 		transform.localScale = new Vector3(1f,1f,1f);
+		m_npc_uipanel = m_NPC_Panel.GetComponent<UIPanel>();
 		if(GameObject.Find("Panel_CampNpc"))
 		{
 			m_NpcMenu = FindObjectOfType<script_obj_NpcMenu>();		
@@ -258,6 +259,7 @@ public class script_obj_ShopMart_Avata : MonoBehaviour
 			return;
 		}
 		ChangeAvataHair();
+		MainSystem.Save_UserDataToLocal();
 		Update_List();
 	}
 	void ChangeAvataHair()
