@@ -46,8 +46,11 @@ public class Player
 	static void Bundle(string a_server)
 	{
 		string bundle = Path.Combine(a_server, "AssetBundles_ENG", "Android", "live", "database.unity3d");
-		if (!File.Exists(bundle))
-			System.IO.Compression.ZipFile.CreateFromDirectory(Path.Combine(AppContext.BaseDirectory, "Resources", "Database"), bundle);
+		string tables = Path.Combine(AppContext.BaseDirectory, "Resources", "Database");
+		if (File.Exists(bundle) && Directory.GetFiles(tables).All(f => File.GetLastWriteTimeUtc(f) < File.GetLastWriteTimeUtc(bundle)))
+			return;
+		File.Delete(bundle);
+		System.IO.Compression.ZipFile.CreateFromDirectory(tables, bundle);
 	}
 
 	// A fresh game from the first scene: nothing left from an earlier run in this process.

@@ -334,6 +334,8 @@ public class script_npc_talk : MonoBehaviour
 			script_system_Sound.PlayBGM_ResumeMain();
 		}
 		
+		gameObject.SetActive( false ); // not found any more: the callback may open the next talk
+		
 		if( m_SendObject != null && m_SendMessage != null )
 		{
 			m_SendObject.SendMessage( m_SendMessage, SendMessageOptions.DontRequireReceiver );

@@ -10,7 +10,7 @@ public class script_screen_fx : MonoBehaviour
 	private Color m_Color_Black = new Color( 0f, 0f, 0f );
 	private Color m_Color_White = new Color( 1f, 1f, 1f );
 
-	private void Start()
+	private void Awake()
 	{
 		m_main_panel = FindObjectOfType<script_npc_talk>();
 		m_Sprite = GetComponent<UISprite>();
