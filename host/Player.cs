@@ -100,6 +100,7 @@ public class Player
 			{
 				GameObject go = w.Length > 1 ? Find(w[1]) : null;
 				if (go == null) return "no " + (w.Length > 1 ? w[1] : "object") + " on the screen\n";
+				Engine.PressKey(KeyCode.Mouse0);
 				string method = w.Length > 2 ? w[2] : "OnClick";
 				if (w.Length > 3) go.SendMessage(method, Argument(w[3]), SendMessageOptions.DontRequireReceiver);
 				else go.SendMessage(method, SendMessageOptions.DontRequireReceiver);
@@ -181,6 +182,12 @@ public class Player
 				a_sb.Append("  " + a_path + a_obj.name + " [toggle: " + (toggle.value ? "on" : "off") + "]\n");
 			else if (c is UIButton button && button.enabled)
 				a_sb.Append("  " + a_path + a_obj.name + " [button]\n");
+			else if (c is tk2dTextMesh mesh && !string.IsNullOrEmpty(mesh.text))
+				a_sb.Append("  " + a_path + a_obj.name + ": " + mesh.text.Replace("\r", "").Replace("\n", " / ") + "\n");
+			else if (c is tk2dSpriteAnimator anim && anim.Playing)
+				a_sb.Append("  " + a_path + a_obj.name + " <" + anim.CurrentClip.name + ">\n");
+			else if (c is tk2dBaseSprite tk && !string.IsNullOrEmpty(tk.CurrentSprite.name))
+				a_sb.Append("  " + a_path + a_obj.name + " <" + tk.CurrentSprite.name + ">\n");
 			else if (c is UISprite sprite && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
 				a_sb.Append("  " + a_path + a_obj.name + " <" + sprite.spriteName + ">\n");
 		}

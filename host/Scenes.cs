@@ -151,6 +151,7 @@ public static partial class Scenes
 	static void Common()
 	{
 		Obj("FX_LevelUp/m_btn_close").SetActive(false);
+		Obj("TouchFX", typeof(script_obj_touch_fx));
 		Obj("UI Root");
 		Obj("UI_Camera");
 		Obj("NPC_Talk_Camera");

@@ -22,6 +22,7 @@ public static partial class Scenes
 				break;
 			case "Panel_Exit":
 				Place(a_win, "m_btn_grid", "m_Panel/m_btn_grid");
+				Object.DestroyImmediate(a_win.transform.Find("m_Panel/m_btn_grid").GetComponent<UIButton>());
 				foreach (string b in new[] { "m_btn_Close", "m_btn_Title", "m_btn_Quit" })
 					Place(a_win, b, "m_Panel/m_btn_grid/" + b);
 				a_win.Script<script_obj_ShowString>("m_Panel/m_lbl_title").m_string_id = "txt_system_app_exit";
@@ -46,6 +47,12 @@ public static partial class Scenes
 				a_win.transform.Find("m_obj_Panel/m_obj_Coast/Icon").gameObject.AddComponent<UISprite>();
 				a_win.transform.Find("m_obj_Panel/m_obj_Coast/Label").gameObject.AddComponent<UILabel>();
 				break;
+			case "Panel_Mail":
+				a_win.transform.Find("m_obj_ScrollView/Empty").gameObject.AddComponent<UISprite>().spriteName = "ui2_mail_empty";
+				break;
+			case "Panel_Connecting":
+				a_win.transform.Find("Icon").gameObject.AddComponent<UISprite>().spriteName = "ui_icon_connecting";
+				break;
 			case "Panel_Notificate":
 				a_win.AddComponent<NotificateGraph>();
 				break;
@@ -60,7 +67,8 @@ public static partial class Scenes
 
 	static void CampObjects()
 	{
-		GameObject camp = Obj("UI Root/Panel_MainCamp", typeof(VersionChecker));
+		Obj("ChartboostManager", typeof(ChartboostManager));
+		Obj("UI Root/Panel_MainCamp", typeof(VersionChecker));
 		foreach (string b in s_camp_buttons)
 			Obj("UI Root/Panel_MainCamp/" + b).AddComponent<UIButton>();
 		Obj("UI Root/Panel_MainCamp/Btn_Equip/Label").AddComponent<UILabel>();
@@ -68,19 +76,18 @@ public static partial class Scenes
 
 		// The daily reward calendar: a day slot per db_daily_event row, hidden until the day's reward is shown.
 		GameObject block = Obj("UI Root/Panel_DailyEvent/m_obj_block");
-		GameObject grid = Obj("UI Root/Panel_DailyEvent/m_obj_block/m_obj_List/m_obj_grid");
+		GameObject list = Obj("UI Root/Panel_DailyEvent/m_obj_block/m_obj_List");
+		Transform grid = list.transform.Find("m_obj_grid");
 		for (int i = 0; i < 30; i++)
 		{
-			Obj("UI Root/Panel_DailyEvent/m_obj_block/m_obj_List/m_obj_grid/" + i + "/day").AddComponent<UILabel>();
-			Obj("UI Root/Panel_DailyEvent/m_obj_block/m_obj_List/m_obj_grid/" + i + "/Count").AddComponent<UILabel>();
-			Obj("UI Root/Panel_DailyEvent/m_obj_block/m_obj_List/m_obj_grid/" + i + "/Icon").AddComponent<UISprite>();
-			Obj("UI Root/Panel_DailyEvent/m_obj_block/m_obj_List/m_obj_grid/" + i + "/Slot").AddComponent<UISprite>();
+			grid.Find(i + "/day").gameObject.AddComponent<UILabel>();
+			grid.Find(i + "/Count").gameObject.AddComponent<UILabel>();
+			grid.Find(i + "/Icon").gameObject.AddComponent<UISprite>();
+			grid.Find(i + "/Slot").gameObject.AddComponent<UISprite>();
 		}
-		Obj("UI Root/Panel_DailyEvent")
-			.Set("m_obj_block", block)
-			.Set("m_obj_List", Obj("UI Root/Panel_DailyEvent/m_obj_block/m_obj_List"))
-			.Set("m_obj_grid", grid.transform)
-			.Set("m_btn_close", Obj("UI Root/Panel_DailyEvent/m_obj_block/m_obj_List/m_btn_close"));
+		GameObject close = list.transform.Find("m_btn_close").gameObject;
+		close.AddComponent<UIButton>();
+		Obj("UI Root/Panel_DailyEvent").Set("m_obj_block", block).Set("m_obj_List", list).Set("m_obj_grid", grid).Set("m_btn_close", close);
 		block.SetActive(false);
 	}
 }

@@ -43,7 +43,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool anyKeyDown { get { return s_down.Count > 0; } }
 		public static bool anyKey { get { return s_down.Count > 0; } }
-		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return s_down.Contains(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }

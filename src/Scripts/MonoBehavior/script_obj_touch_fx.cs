@@ -23,6 +23,8 @@ public class script_obj_touch_fx : MonoBehaviour {
 	// Update is called once per frame	
 	void Update () 
 	{
+		if(Input.GetMouseButtonDown(0) && !Memory.Instance.HideTouchFX)
+			ShowTouchFX(Input.mousePosition);
 		if(!touch_fx.Playing)
 		{
 			touch_fx.transform.localScale = reset_Scale;

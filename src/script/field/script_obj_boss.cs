@@ -187,7 +187,7 @@ public class script_obj_boss : MonoBehaviour {
             Dictionary<string, string> get_weapon = MainSystem.Load_EquipItemDB(Memory.Instance.User_Equip_Main);
 
             for(int i = 1; i <= 2; i++) {
-                if(get_weapon["opt" + i + "_1"] != "-" && get_weapon["opt" + i + "_1"] == get_Mon_DB["kind"] && get_weapon["opt" + i + "_2"] != "dmg") {
+                if(get_weapon["opt" + i + "_1"] != "-" && get_weapon["opt" + i + "_1"] == get_Mon_DB["kind"] && get_weapon["opt" + i + "_2"] == "dmg") {
                     dmg += get_weapon["opt" + i + "_3"].ToInt() + get_weapon["plus_opt" + i].ToInt();
                 }
             }
@@ -197,7 +197,7 @@ public class script_obj_boss : MonoBehaviour {
             Dictionary<string, string> get_weapon = MainSystem.Load_EquipItemDB(Memory.Instance.User_Equip_Sub);
 
             for(int i = 1; i <= 2; i++) {
-                if(get_weapon["opt" + i + "_1"] != "-" && get_weapon["opt" + i + "_1"] == get_Mon_DB["kind"] && get_weapon["opt" + i + "_2"] != "dmg") {
+                if(get_weapon["opt" + i + "_1"] != "-" && get_weapon["opt" + i + "_1"] == get_Mon_DB["kind"] && get_weapon["opt" + i + "_2"] == "dmg") {
                     dmg += get_weapon["opt" + i + "_3"].ToInt() + get_weapon["plus_opt" + i].ToInt();
                 }
             }

@@ -71,6 +71,7 @@ public class script_scene_field : MonoBehaviour {
 		
 		m_obj_background.SetSprite(m_Field_DB["bg_img"]);
 		m_obj_foreground.SetSprite(m_Field_DB["field_img"]);
+		FieldStart();
 	}//Start
 	
 	public void FieldStart() {

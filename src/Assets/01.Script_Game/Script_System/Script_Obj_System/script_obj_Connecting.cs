@@ -22,6 +22,7 @@ public class script_obj_Connecting : MonoBehaviour {
 			if(m_time > 20)
 			{
 				SceneManager.LoadSceneAsync("Scene_Update");
+				Memory.Instance.SVConnecting = false;
 				m_run = false;
 			}
 			m_time += Time.deltaTime;

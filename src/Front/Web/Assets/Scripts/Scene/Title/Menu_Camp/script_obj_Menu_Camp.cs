@@ -108,7 +108,7 @@ public class script_obj_Menu_Camp : MonoBehaviour {
 			PlayGameServices.showAchievements ();
 			break;
 		case "Btn_Collections":		
-			SceneControl.ShowCollection ();	break;
+			SceneControl.ShowDogam ();	break;
 		case "Btn_Option":		
 			SceneControl.ShowOption();	break;
 		case "Btn_Rank_LB_1":
