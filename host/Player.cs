@@ -110,7 +110,8 @@ public class Player
 			case "set":
 			{
 				string[] s = a_line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-				GameObject go = s.Length > 2 ? Find(s[1]) : null;
+				if (s.Length < 3) return "set <object> <value>\n";
+				GameObject go = Find(s[1]);
 				if (go == null) return "no " + (s.Length > 1 ? s[1] : "object") + " on the screen\n";
 				if (go.GetComponents<Component>().OfType<UIInput>().FirstOrDefault() is UIInput input) input.value = s[2];
 				else if (go.GetComponents<Component>().OfType<UISlider>().FirstOrDefault() is UISlider slider) slider.value = float.Parse(s[2]);
