@@ -75,7 +75,7 @@ public static partial class Scenes
 		if (UnityEngine.Object.FindObjectOfType<LogManager>() == null)
 			Obj("LogManager", typeof(LogManager));
 		if (UnityEngine.Object.FindObjectOfType<IGAWManager>() == null)
-			Obj("IGAWManager", typeof(IGAWManager));
+			Obj("IGAWManager", typeof(IGAWManager), typeof(PushManager));
 	}
 
 	static void Syderex()

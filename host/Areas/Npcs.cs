@@ -40,33 +40,33 @@ public static partial class Scenes
 	{
 		script_obj_ShopMart_ItemInfo info = a_win.Script<script_obj_ShopMart_ItemInfo>("m_Panel_info");
 		info.gameObject.Set("m_shop_panel", a_win.GetComponent<script_obj_ShopMart_Item>());
-		info.m_Btn_Close = Button(a_win, "m_Panel_info/m_Btn_Close");
+		info.m_Btn_Close = a_win.Script<UIButton>("m_Panel_info/m_Btn_Close").gameObject;
 		Fill(info.gameObject);
 		a_win.Set("m_Panel_info", info);
-		a_win.Set("m_categori_toggle_mate", Button(a_win, "m_obj_grid_sub_categori/mate"));
-		a_win.Set("m_categori_toggle_gita", Button(a_win, "m_obj_grid_sub_categori/gita"));
+		a_win.Set("m_categori_toggle_mate", a_win.Script<UIButton>("m_obj_grid_sub_categori/mate").gameObject);
+		a_win.Set("m_categori_toggle_gita", a_win.Script<UIButton>("m_obj_grid_sub_categori/gita").gameObject);
 		Under(a_win, "m_NPC_Panel", "m_npc_sprite", "m_npc_sprite_shadow");
 		Under(a_win, "m_Panel", "m_grid", "m_ScrollView", "m_ScrollBar", "m_SpringPanel");
 		Slots(a_win, "m_Panel/m_grid", 6);
 		a_win.transform.Find("m_Panel").gameObject.SetActive(false);
-		Button(a_win, "Btn_Close");
+		a_win.Script<UIButton>("Btn_Close");
 	}
 
 	static void Hair(GameObject a_win)
 	{
 		Under(a_win, "m_Info_Panel", "m_Info_Btn_Buy", "m_Info_Btn_Use", "m_Info_Btn_Get", "m_Info_Avata_Hair", "m_Info_Avata_Body",
 			"m_Info_Avata_Head", "m_Info_Item_Name", "m_Info_Item_Text", "m_Info_Price_Icon", "m_Info_Price_Value");
-		Button(a_win, "m_Info_Panel/m_Info_Btn_Buy");
-		Button(a_win, "m_Info_Panel/m_Info_Btn_Use");
-		Button(a_win, "m_Info_Panel/m_Info_Btn_Get");
+		a_win.Script<UIButton>("m_Info_Panel/m_Info_Btn_Buy");
+		a_win.Script<UIButton>("m_Info_Panel/m_Info_Btn_Use");
+		a_win.Script<UIButton>("m_Info_Panel/m_Info_Btn_Get");
 		Under(a_win, "m_Panel", "m_grid", "m_ScrollView", "m_ScrollBar", "m_SpringPanel");
 		GameObject[] slots = Slots(a_win, "m_Panel/m_grid", 6);
 		foreach (GameObject slot in slots)
 		{
-			Button(slot, "btn_buy");
-			Button(slot, "btn_info");
+			slot.Script<UIButton>("btn_buy");
+			slot.Script<UIButton>("btn_info");
 		}
-		Button(a_win, "Btn_Close");
+		a_win.Script<UIButton>("Btn_Close");
 	}
 
 	static void ClassUp(GameObject a_win)
@@ -77,8 +77,8 @@ public static partial class Scenes
 		Under(a_win, "m_Panel_Main/m_Group_Class_Now", "m_lbl_user_class_title1");
 		Under(a_win, "m_Panel_Main/m_Group_Class_Next", "m_lbl_user_class_title2");
 		Under(a_win, "m_Panel_Main/m_obj_RetryNow_button", "m_lbl_RetryNow_Price");
-		Button(a_win, "m_Panel_Main/m_obj_try_button");
-		Button(a_win, "m_Panel_Main/m_obj_RetryNow_button");
+		a_win.Script<UIButton>("m_Panel_Main/m_obj_try_button");
+		a_win.Script<UIButton>("m_Panel_Main/m_obj_RetryNow_button");
 		classup.m_lbl_npc_talk = Talk(a_win, "m_Panel_Main/m_lbl_npc_talk");
 		Rewards(a_win, "m_Panel_Main/m_obj_BosangPrev", 5);
 
@@ -105,16 +105,16 @@ public static partial class Scenes
 		Under(a_win, "m_obj_Panel_TestResult", "m_TestReward_NPC", "m_TestReward_Name", "m_TestReward_Title", "m_TestReward_Grid_Bosang");
 		classup.m_TestReward_MSG = Talk(a_win, "m_obj_Panel_TestResult/m_TestReward_MSG");
 		Rewards(a_win, "m_obj_Panel_TestResult/m_TestReward_Grid_Bosang", 6);
-		Button(a_win, "m_obj_Panel_TestResult/Btn_Close");
+		a_win.Script<UIButton>("m_obj_Panel_TestResult/Btn_Close");
 		a_win.transform.Find("m_obj_Panel_TestResult").gameObject.SetActive(false);
-		Button(a_win, "Btn_Close");
+		a_win.Script<UIButton>("Btn_Close");
 	}
 
 	static void Dorong(GameObject a_win)
 	{
 		Under(a_win, "m_obj_Panel", "m_lbl_cooltime");
-		Button(a_win, "m_obj_Panel/Btn_AD");
-		Button(a_win, "Btn_Close");
+		a_win.Script<UIButton>("m_obj_Panel/Btn_AD");
+		a_win.Script<UIButton>("Btn_Close");
 	}
 
 	// Children of the root with these names, moved under the child at a_path.
@@ -125,19 +125,12 @@ public static partial class Scenes
 			a_win.transform.Find(name).SetParent(place, false);
 	}
 
-	static GameObject Button(GameObject a_root, string a_path)
-	{
-		GameObject go = a_root.transform.Find(a_path).gameObject;
-		if (go.GetComponent<UIButton>() == null) go.AddComponent<UIButton>();
-		return go;
-	}
-
 	// A grid's slots: children slot_0.. with a button each (the code names them after their rows).
 	static GameObject[] Slots(GameObject a_root, string a_grid, int a_count)
 	{
 		GameObject[] slots = new GameObject[a_count];
 		for (int i = 0; i < a_count; i++)
-			slots[i] = Button(a_root, a_grid + "/slot_" + i);
+			slots[i] = a_root.Script<UIButton>(a_grid + "/slot_" + i).gameObject;
 		return slots;
 	}
 
