@@ -7,15 +7,6 @@ using OwlCodeExtensions;
 
 public class CampTests
 {
-	// A camp with today's reward taken and its calendar closed.
-	static Play InCamp()
-	{
-		Play p = new Play();
-		p.ToCamp();
-		p.Do("click Panel_Congratulation(Clone) CloseWindow", "wait 1", "click Panel_DailyEvent CloseWindow", "wait 1");
-		return p;
-	}
-
 	static void SaveEncrypted(string a_key, string a_value)
 	{
 		Save.SaveString(new SimpleAES().Encrypt(a_key), new SimpleAES().Encrypt(a_value));
@@ -24,7 +15,7 @@ public class CampTests
 	[Fact]
 	public void TopBarShowsTheCountsAndItsPlusButtonsOpenTheStoreOnTheirTab()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			string camp = p.Screen;
 			Assert.Contains("Panel_Top/m_lbl_AP: 10+0", camp);
@@ -42,7 +33,7 @@ public class CampTests
 	[Fact]
 	public void SpentAPComesBackOnePerChargeTimeWithItsCountdown()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			script_obj_Menu_Top.Change_AP(3, false);
 			string camp = p.Do("wait 1");
@@ -57,7 +48,7 @@ public class CampTests
 	[Fact]
 	public void APComesBackForTheTimeTheGameWasClosed()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			script_obj_Menu_Top.Change_AP(3, false);
 			p.Do("wait 1");
@@ -120,7 +111,7 @@ public class CampTests
 	[Fact]
 	public void CampMenuShowsThePlayerAndEachButtonOpensItsWindow()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			string camp = p.Screen;
 			Assert.Contains("Panel_MainCamp/m_lbl_UserClass: [Class 1]", camp);
@@ -168,7 +159,7 @@ public class CampTests
 	[Fact]
 	public void NewerContentOnTheServerOffersTheWayBackToTheTitle()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			string server = Path.Combine(p.SaveDir, "server");
 			Directory.CreateDirectory(Path.Combine(server, "AssetBundles_ENG", "Android", "live"));
@@ -189,7 +180,7 @@ public class CampTests
 	[Fact]
 	public void EscapeBringsTheExitWhoseButtonsCloseQuitOrGoToTheTitle()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			// with an alert open, Escape closes the alert and brings no exit dialog
 			SceneControl.ShowAlert("txt_regist_alert1", "txt_system_ok");
@@ -203,7 +194,7 @@ public class CampTests
 			Assert.Contains("Scene_Title", p.Do("key escape", "wait 1", "click Panel_Exit(Clone) Goto_Title", "wait 12"));
 			Assert.Empty(Engine.Exceptions);
 		}
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			p.Do("key escape", "wait 1", "click Panel_Exit(Clone) Quit_Game", "wait 2");
 			Assert.True(Application.QuitRequested);
@@ -258,7 +249,7 @@ public class CampTests
 	[Fact]
 	public void ConnectingPanelGivesUpAfterTwentySeconds()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			SceneControl.ShowConnect();
 			Assert.Contains("Panel_Connecting(Clone)", p.Do("wait 19"));
@@ -275,7 +266,7 @@ public class CampTests
 	[Fact]
 	public void SoundsPlayOnTheirChannelsAtTheSetVolume()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			SoundManager sound = SoundManager.GetSingleton();
 			int main = Memory.Instance.MainBGM_Chanel;

@@ -4,19 +4,10 @@ using Xunit;
 
 public class LettersTests
 {
-	// A camp with today's reward taken and its calendar closed.
-	static Play InCamp()
-	{
-		Play p = new Play();
-		p.ToCamp();
-		p.Do("click Panel_Congratulation(Clone) CloseWindow", "wait 1", "click Panel_DailyEvent CloseWindow", "wait 1");
-		return p;
-	}
-
 	[Fact]
 	public void LetterListNamesTheHeldLettersAndPlaysTheirTalk()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			MainSystem.Get_Item("latter", "702", 1);
 			string npc = p.Do("click Panel_MainCamp OnClick_CampMenu Btn_Menu", "click Panel_Menu(Clone) OnClick_Btn Btn_StoryList", "wait 1");
@@ -47,7 +38,7 @@ public class LettersTests
 	[Fact]
 	public void MailWindowOpens()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			Assert.Contains("Panel_Mail(Clone)", p.Do("click Panel_MainCamp OnClick_CampMenu Btn_Mail", "wait 1"));
 			Assert.Empty(Engine.Exceptions);
@@ -57,7 +48,7 @@ public class LettersTests
 	[Fact]
 	public void RecordShowsTheStatsAndRenamesThePlayerForItsPrice()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			Memory.Instance.Record_Best_DMG = 42;
 			Memory.Instance.Record_Best_DMG_Monster = "Boar";
@@ -102,7 +93,7 @@ public class LettersTests
 	[Fact]
 	public void HistoryShowsTheLastCooksNewestFirst()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			Assert.Contains("Panel_History(Clone)/m_lbl_content: No cooking yet.", p.Do("click Panel_MainCamp OnClick_CampMenu Btn_Menu", "click Panel_Menu(Clone) OnClick_Btn Btn_History", "wait 1"));
 			p.Do("click Panel_History(Clone) CloseWindow", "wait 1");
@@ -118,7 +109,7 @@ public class LettersTests
 	[Fact]
 	public void StaffCreditsRollAndCloseWithALetterForWatchingToTheEnd()
 	{
-		using (Play p = InCamp())
+		using (Play p = Play.InCamp())
 		{
 			SoundManager sound = SoundManager.GetSingleton();
 			string staff = p.Do("click Panel_MainCamp OnClick_CampMenu Btn_Menu", "click Panel_Menu(Clone) OnClick_Btn Btn_Option", "wait 1", "click Panel_Option(Clone) OnClick_Staff", "wait 1");

@@ -47,6 +47,15 @@ public sealed class Play : IDisposable
 		return Do("wait 2");
 	}
 
+	// A new player at the camp, today's reward taken and its calendar closed.
+	public static Play InCamp()
+	{
+		Play p = new Play();
+		p.ToCamp();
+		p.Do("click Panel_Congratulation(Clone) CloseWindow", "wait 1", "click Panel_DailyEvent CloseWindow", "wait 1");
+		return p;
+	}
+
 	// The game started again from the splash on the same save, as after closing the app.
 	public string Again()
 	{
