@@ -15,7 +15,8 @@ public class Player
 		"set <object> <value>        an input, slider or toggle takes the value; a scroll panel scrolls to that offset",
 		"key escape                  the back key",
 		"wait <seconds>              time passes",
-		"quit",
+		"pause / resume              the app goes to the background and comes back",
+		"quit                        the app closes",
 	};
 
 	// Settings: the save folder, the address map, the sign-in player id.
@@ -92,6 +93,15 @@ public class Player
 			case "wait":
 				Engine.Run(w.Length > 1 ? float.Parse(w[1]) : 1f);
 				return "";
+			case "pause":
+			case "resume":
+				Engine.Pause(w[0] == "pause");
+				Engine.Frame();
+				return "";
+			case "quit":
+				Application.Quit();
+				Engine.Frame();
+				return "";
 			case "key":
 				Engine.PressKey(w.Length > 1 && w[1] == "escape" ? KeyCode.Escape : KeyCode.None);
 				Engine.Frame();
@@ -116,13 +126,20 @@ public class Player
 				if (go.GetComponents<Component>().OfType<UIInput>().FirstOrDefault() is UIInput input) input.value = s[2];
 				else if (go.GetComponents<Component>().OfType<UISlider>().FirstOrDefault() is UISlider slider) slider.value = float.Parse(s[2]);
 				else if (go.GetComponents<Component>().OfType<UIToggle>().FirstOrDefault() is UIToggle toggle) toggle.value = s[2] == "on" || s[2] == "true" || s[2] == "1";
-				else if (go.GetComponents<Component>().OfType<UIPanel>().FirstOrDefault() is UIPanel panel) panel.clipOffset = new Vector2(float.Parse(s[2]), panel.clipOffset.y);
+				else if (go.GetComponents<Component>().OfType<UIPanel>().FirstOrDefault() is UIPanel panel) panel.clipOffset = new Vector2(Within(panel.transform, float.Parse(s[2])), panel.clipOffset.y);
 				else return s[1] + " takes no value\n";
 				Engine.Frame();
 				return "";
 			}
 			default: return "commands:\n  " + string.Join("\n  ", Help) + "\n";
 		}
+	}
+
+	// A scroll panel's offset stays within its content, from its first widget to its last.
+	static float Within(Transform a_panel, float a_x)
+	{
+		float[] xs = a_panel.GetComponentsInChildren<Transform>().Where(t => t != a_panel).Select(t => a_panel.InverseTransformPoint(t.position).x).ToArray();
+		return xs.Length == 0 ? a_x : Mathf.Clamp(a_x, xs.Min(), xs.Max());
 	}
 
 	static object Argument(string a_text)

@@ -12,6 +12,7 @@ public static class Program
 		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 		string save = Environment.GetEnvironmentVariable("GAME_SAVE") ?? Path.Combine(Directory.GetCurrentDirectory(), "save");
 		string player = Environment.GetEnvironmentVariable("GAME_PLAYER") ?? "g1234567890123456789";
+		Scenes.TestMode = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_TEST"));
 		List<string> map = new List<string>((Environment.GetEnvironmentVariable("GAME_MAP") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries));
 		TextReader input = Console.In;
 		for (int i = 0; i < args.Length; i++)
@@ -19,17 +20,15 @@ public static class Program
 			if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
 			else if (args[i] == "--player" && i + 1 < args.Length) player = args[++i];
 			else if (args[i] == "--map" && i + 1 < args.Length) map.Add(args[++i]);
+			else if (args[i] == "--test") Scenes.TestMode = true;
 			else input = new StreamReader(args[i]);
 		}
 		Player.Setup(save, player, map);
 		Player.Start();
 		Player p = new Player();
 		string line;
-		while ((line = input.ReadLine()) != null)
-		{
-			if (line.Trim() == "quit" || UnityEngine.Application.QuitRequested) break;
+		while (!UnityEngine.Application.QuitRequested && (line = input.ReadLine()) != null)
 			Console.Write(p.Run(line));
-		}
 		return 0;
 	}
 }

@@ -78,8 +78,8 @@ public static partial class Scenes
 			.Set("m_obj_MsgBox", Obj("UI Root/Panel_Field/MsgBox", typeof(script_obj_field_msgbox), typeof(PlayMakerFSM), typeof(FieldMsgGraph)).GetComponent<script_obj_field_msgbox>())
 			.Set("m_obj_MapName", Obj("UI Root/Panel_Field/MapName"))
 			.Set("m_lbl_MapName", Obj("UI Root/Panel_Field/MapName/Label").AddComponent<UILabel>())
-			.Set("m_obj_Monster", Prefab("Monster", typeof(script_obj_monster)))
-			.Set("m_obj_Boss", Prefab("Boss", typeof(script_obj_boss)))
+			.Set("m_obj_Monster", Fighter("Monster", typeof(script_obj_monster)))
+			.Set("m_obj_Boss", Fighter("Boss", typeof(script_obj_boss)))
 			.Set("m_obj_Box", new[] { Prefab("Box_1", typeof(script_obj_field_box)).Set("m_box_no", "1"), Prefab("Box_2", typeof(script_obj_field_box)).Set("m_box_no", "2") })
 			.Set("m_Camera", Obj("Main Camera"))
 			.Set("m_lbl_player_dmg", player_dmg)
@@ -87,6 +87,17 @@ public static partial class Scenes
 			.Set("m_obj_Group_GameSpeed", Obj("UI Root/Panel_Field/m_obj_Group_GameSpeed"))
 			.Set("m_btn_speed_toggle_1", toggles[0])
 			.Set("m_btn_speed_toggle_2", toggles[1]);
+	}
+
+	// A monster or boss prefab whose name, HP label and HP bar lie under the info that it hides when it dies.
+	static GameObject Fighter(string a_name, System.Type a_script)
+	{
+		bool made = Made(a_name);
+		GameObject go = Prefab(a_name, a_script);
+		if (!made)
+			foreach (string part in new[] { "m_monster_name", "m_monster_lbl_hp", "m_monster_hp" })
+				go.transform.Find(part).SetParent(go.transform.Find("m_monster_info"), false);
+		return go;
 	}
 }
 

@@ -111,6 +111,18 @@ public class FieldTests
 		}
 	}
 
+	// The map info leaves with the player: back at the camp after the run, the back key brings the exit window.
+	[Fact]
+	public void BackKeyAtTheCampAfterARun_ShowsTheExitWindow()
+	{
+		using (Play p = AtFieldList())
+		{
+			Run(p, "111");
+			p.Do("click Panel_FieldResult(Clone) CloseWindow_GoCamp", "wait 2");
+			Assert.Contains("Panel_Exit(Clone)/m_Panel/m_lbl_title: Quit", p.Do("key escape", "wait 1"));
+		}
+	}
+
 	// Knife (sub weapon, atk 2, def 1, spirit damage +3) against map 112: slimes (spirit) 8+3 plus up to 20 %, boars (beast, def 1) 6,
 	// the golem boss (spirit, level 3) 8-0.09+3 = 10; monsters hit the player for at least 1.
 	[Fact]

@@ -54,6 +54,23 @@ public class StoreTests
 		}
 	}
 
+	// A purchase's line goes into the game log, which the app keeps when it closes, loads at the next start and attaches
+	// to the support mail.
+	[Fact]
+	public void PurchaseIsLogged_KeptAcrossAQuit_AndAttachedToTheSupportMail()
+	{
+		using (Play p = InStore("1"))
+		{
+			Buy(p, "coin_1");
+			p.Do("quit");
+			p.Again();
+			Assert.EndsWith("/Use Star5>3(-2) | Buy Coin150>250(+100)", Assert.Single(Memory.Instance.GameLog));
+			p.Do("click Scene_Title OnClick_GameStart", "wait 3", "click Panel_MainCamp OnClick_CampMenu Btn_Menu", "wait 1",
+				"click Panel_Menu(Clone) OnClick_Btn Btn_Option", "wait 1", "click Panel_Option(Clone) OnClick_CS");
+			Assert.Contains("log.txt&body=", Application.LastOpenedURL);
+		}
+	}
+
 	[Fact]
 	public void InAppItemIsCancelledUnlessBillingPaysThenVerifiedCreditedOnceAndConsumed()
 	{

@@ -385,6 +385,7 @@ public class script_obj_Store : MonoBehaviour
 		}
 
 		Debug.Log("Complete_ItemBuy : Buy item => " + buy_item_data["get_type"]);
+		MainSystem.GameLog(m_set_log);
 		
 		Save_UserData();
 	}

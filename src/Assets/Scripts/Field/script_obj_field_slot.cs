@@ -98,6 +98,7 @@ public class script_obj_field_slot : MonoBehaviour {
 		script_obj_Menu_Top.Change_AP(m_lbl_use_ap.text.ToInt(), false);
 		Memory.Instance.User_Hp = Memory.Instance.User_Mhp;
 		Memory.Instance.User_Now_Map = m_GetField_DB["id"];
+		Memory.Instance.OpenWindow[0] = false;
 		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Scene_Field");
 	}
 	#endregion

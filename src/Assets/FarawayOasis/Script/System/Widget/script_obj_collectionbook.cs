@@ -89,6 +89,7 @@ public class script_obj_collectionbook : MonoBehaviour
 			// 쪽지의 경우
 			script_system_Sound.PlaySE_ID(0);
 			SceneControl.ShowNpcTalk(splitSkill[1], null, null);
+			Memory.Instance.OpenWindow[0] = false;
 			return;
 		}
 		
