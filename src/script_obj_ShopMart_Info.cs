@@ -126,21 +126,21 @@ public class script_obj_ShopMart_Info : MonoBehaviour
 			}
 		}
 		m_Create_Recipe_Item.text = recipe_string;
+		m_set_price = m_Item_DB["price_value"].ToInt();
+		if((m_Item_DB["price_type"] == "star" ? Memory.Instance.User_Star : Memory.Instance.User_Money) >= m_set_price)
+		{
+		m_lbl_price.text = string.Format("[ffffff]{0} {1}",m_set_price,MainSystem.Load_StringFromTextDB("txt_system_" + m_Item_DB["price_type"]));
+		}else
+		{
+			set_have_item = false;
+			m_lbl_price.text = string.Format("[ff0000]{0} {1}",m_set_price,MainSystem.Load_StringFromTextDB("txt_system_" + m_Item_DB["price_type"]));
+		}
 		if(set_have_item)
 		{
 			m_btn_itemCreate.spriteName = "ui2_btn_type_2_0";
 		}else
 		{
 			m_btn_itemCreate.spriteName = "ui2_btn_type_2_2";
-		}
-		m_set_price = load_item_DB["price"].ToInt();
-		if(Memory.Instance.User_Money >= m_set_price)
-		{
-		m_lbl_price.text = string.Format("[ffffff]{0} {1}",m_set_price,MainSystem.Load_StringFromTextDB("txt_system_coin"));
-		}else
-		{
-			set_have_item = false;
-			m_lbl_price.text = string.Format("[ff0000]{0} {1}",m_set_price,MainSystem.Load_StringFromTextDB("txt_system_coin"));
 		}
 	}
 	public void OnClick_BuyItem()

@@ -56,7 +56,7 @@ public class ItemsTests
 	[Fact]
 	public void ItemInfo_SellsTheChosenCount_AndUsesExpItems()
 	{
-		using (Play p = Camp("mate 128 3", "gita 302 2"))
+		using (Play p = Camp("mate 128 3", "gita 302 5"))
 		{
 			string s = p.Do("click Panel_MainCamp OnClick_CampMenu Btn_Inven", "wait 1", "click Panel_Inven(Clone) Show_Item_Info mate=128", "wait 1");
 			Assert.Contains("m_lbl_name: [Class 1] Boar Meat", s);
@@ -75,9 +75,9 @@ public class ItemsTests
 			s = p.Do("click Panel_Alert(Clone) CloseWindow", "wait 1", "click Panel_Inven(Clone) OnClick_Categori_Btn gita_all", "click Panel_Inven(Clone) Show_Item_Info gita=302", "wait 1");
 			Assert.Contains("m_btn_Use [button]", s);
 			s = p.Do("set m_obj_sell_slider 1", "click Panel_ItemInfo(Clone) OnClick_ItemUse", "wait 1");
-			Assert.Contains("Used 2: +40 EXP", s);
-			Assert.Contains("m_lbl_UserLv: 2", s);
-			Assert.Contains("m_lbl_UserExp: 0/60", s);
+			Assert.Contains("Used 5: +100 EXP", s);
+			Assert.Contains("m_lbl_UserLv: 3", s);
+			Assert.Contains("m_lbl_UserExp: 10/100", s);
 			Assert.Equal(0, MainSystem.Load_InvenItem_Count("gita", "302"));
 		}
 	}

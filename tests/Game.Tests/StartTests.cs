@@ -45,6 +45,7 @@ public class StartTests
 			Assert.DoesNotContain("m_btn_GameStart", title);
 			Assert.Contains("Panel_Confirm(Clone)", p.Do("click Scene_Title OnClick_GuestModePlay", "wait 1"));
 			Assert.Contains("m_btn_GuestMode [button]", p.Do("click Panel_Confirm(Clone) OnClick_Cancel", "wait 1"));
+			Assert.Contains("m_btn_GuestMode [button]", p.Do("click Scene_Title OnClick_GuestModePlay", "wait 1", "key escape", "wait 1"));
 			p.Do("click Scene_Title OnClick_GuestModePlay", "wait 1", "click Panel_Confirm(Clone) OnClick_Ok", "wait 3");
 			Assert.Equal("GUEST", Memory.Instance.User_PID);
 			Assert.NotNull(Player.Find("Panel_NPC_Talk(Clone)"));

@@ -98,6 +98,8 @@ public class StoreTests
 			Assert.True(ApiServer.Receipts[1].Consumed);
 			p.Do("click Panel_Alert(Clone) CloseWindow", "click Panel_Store(Clone) OnClick_TabMenu 2", "wait 1");
 			Assert.Contains("You already own this.", p.Do("click Panel_Store(Clone) OnClick_ItemSlot complete", "wait 1"));
+			p.Do("click Panel_Alert(Clone) CloseWindow", "click Panel_Store(Clone) OnClick_TabMenu 0", "wait 1");
+			Assert.Contains("complete/Sprite_Complete <ui_icon_complete_Eng>", p.Do("click Panel_Store(Clone) OnClick_TabMenu 2", "wait 1"));
 			Assert.Contains("Panel_Top/m_lbl_Star: 15", p.Screen);
 			Assert.Empty(Engine.Exceptions);
 		}

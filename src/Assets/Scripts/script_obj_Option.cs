@@ -138,7 +138,7 @@ public class script_obj_Option : MonoBehaviour
         script_system_Sound.PlaySE_ID(0);
         if (a_btn_sprite == "ui2_btn_type_1_2")
         {
-            SceneControl.ShowMsg(string.Format(MainSystem.Load_StringFromTextDB("txt_option_save_alert"), MainSystem.Load_SettingDB("setting_data_backup_limit"), rest_time.Hours, rest_time.Minutes), MainSystem.Load_StringFromTextDB("txt_system_ok"));
+            SceneControl.ShowMsg(string.Format(MainSystem.Load_StringFromTextDB("txt_option_save_alert"), MainSystem.Load_SettingDB("setting_data_backup_limit"), (int)rest_time.TotalHours, rest_time.Minutes), MainSystem.Load_StringFromTextDB("txt_system_ok"));
             return;
         }
 

@@ -223,7 +223,7 @@ public class script_obj_SelectItem : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape) && !Memory.Instance.SVConnecting && Memory.Instance.OpenWindow[0] && !Memory.Instance.OpenWindow[1] && !Memory.Instance.OpenWindow[2])
+        if (Input.GetKeyDown(KeyCode.Escape) && !Memory.Instance.SVConnecting && Memory.Instance.OpenWindow[0] && Memory.Instance.OpenWindow[1] && !Memory.Instance.OpenWindow[2])
         {
             CloseWindow();
         }

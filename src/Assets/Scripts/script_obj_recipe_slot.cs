@@ -206,14 +206,14 @@ public class script_obj_recipe_slot : MonoBehaviour
         grades[2] = "3";
         grades[3] = "2";
         grades[4] = "1";
+        if (a_tool_lv > 9)
+        {
+            a_tool_lv = 9;
+        }
         int levelGap = a_tool_lv - a_grade_tool_lv + 1;
         if (levelGap < 1)
         {
             levelGap = 1;
-        }
-        if (a_tool_lv > 9)
-        {
-            a_tool_lv = 9;
         }
         probs[0] = MainSystem.Load_SettingDB("cook_grade_5_prob").ToInt() * levelGap;
         probs[1] = MainSystem.Load_SettingDB("cook_grade_4_prob").ToInt() * levelGap;

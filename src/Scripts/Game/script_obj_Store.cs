@@ -104,7 +104,7 @@ public class script_obj_Store : MonoBehaviour
 				{
 					o_item.name = "complete";
                string temp_icon = o_item.transform.FindChild("Sprite_Complete").GetComponent<UISprite>().spriteName;
-               temp_icon += "_Eng";
+               if (Memory.Instance.Device_Language == "Eng" && !temp_icon.EndsWith("_Eng")) temp_icon += "_Eng";
                o_item.transform.FindChild("Sprite_Complete").GetComponent<UISprite>().spriteName = temp_icon;
                o_item.transform.FindChild("Sprite_Complete").transform.localScale = new Vector2(-0.8f, -0.8f);
                }
@@ -513,6 +513,7 @@ public class script_obj_Store : MonoBehaviour
 			if (!m_check_adcolony)
 			{
 				SceneControl.ShowAlert("txt_store_ad_not_ready", "txt_system_ok", null, null);
+				return;
 			}
 		}
 		else if (set_VideoAD == "unityads")

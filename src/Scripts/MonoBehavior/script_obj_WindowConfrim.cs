@@ -221,7 +221,7 @@ public class script_obj_WindowConfrim : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.Escape) && Memory.Instance.OpenWindow[1] && !Memory.Instance.SVConnecting)
 		{
 				// cancle_action
-				CloseWindow();
+				OnClick_Cancel();
 		}
 	}
 	

@@ -23,9 +23,9 @@ public class script_obj_WindowNpcTalk : MonoBehaviour {
 		m_SendObject = a_target;
 		m_SendMessage = a_method_name;
 			m_get_DB = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_npc_talk", "key", a_key);
-			m_obj_npc.spriteName = m_get_DB[m_now_page]["npc_sprite"];
 		//받은 db값이 있으면 대화창을 생성, 없으면 그냥 종료
-		if(m_get_DB != null){
+		if(m_get_DB != null && m_get_DB.Count > 0){
+			m_obj_npc.spriteName = m_get_DB[m_now_page]["npc_sprite"];
 			transform.parent  = GameObject.Find("UI Root").transform;
 			transform.localPosition = new Vector2(0, 0);
 			transform.localScale = new Vector3(1, 1, 1);

@@ -35,6 +35,9 @@ public class script_fx_levelup : MonoBehaviour
 		m_splash_1.transform.localPosition = new Vector2(1.2f, 1.2f);
 		m_splash_2.transform.localPosition = new Vector2(1.4f, 1.4f);
 		m_splash_3.transform.localPosition = new Vector2(1.6f, 1.6f);
+		m_splash_1.transform.localScale = new Vector2(1.2f, 1.2f);
+		m_splash_2.transform.localScale = new Vector2(1.4f, 1.4f);
+		m_splash_3.transform.localScale = new Vector2(1.6f, 1.6f);
 		
 		m_splash_1.alpha = 0;
 		m_splash_2.alpha = 0;

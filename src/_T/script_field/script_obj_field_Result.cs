@@ -149,6 +149,8 @@ public class script_obj_field_Result : MonoBehaviour
 			if( is_ready == false )
 			{
 				SceneControl.ShowAlert("txt_field_unityads_alert", "txt_system_ok");
+				m_btn_AD.SetActive(true);
+				return;
 			}
 		}
 		else if( name == "unityads" )
@@ -159,6 +161,8 @@ public class script_obj_field_Result : MonoBehaviour
 			if( _isViewAd == false )
 			{
 				SceneControl.ShowMsg("AD Failed", MainSystem.Load_StringFromTextDB("txt_system_ok"));
+				m_btn_AD.SetActive(true);
+				return;
 			}
 		}
 
@@ -210,9 +214,9 @@ public class script_obj_field_Result : MonoBehaviour
 			
 			
 			script_obj_Menu_Top.ViewMenuTop_Info();
-			// 원래 노래로 복귀
-			script_system_Sound.Resume_Main_BGM();
 		}
+		// 원래 노래로 복귀
+		script_system_Sound.Resume_Main_BGM();
 	}
 
 	

@@ -100,6 +100,7 @@ public class SceneControl : MonoBehaviour {
 	}
 
 	public static void EventInitialized(GameObject[] a_event){
+		set_event_List.Clear();
 		for (int i = 0; i < a_event.GetLength(0); ++i) {
 			set_event_List.Add(a_event[i]);
 		}

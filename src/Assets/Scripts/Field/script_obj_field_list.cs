@@ -97,7 +97,7 @@ public class script_obj_field_list : MonoBehaviour {
 					}
 					else {
 						Obj_bg.spriteName = "ui2_field_block_n_3";
-						Label_name_enable.gameObject.SetActive(true);
+						Label_name_enable.gameObject.SetActive(false);
 						Label_name_disable.gameObject.SetActive(true);
 						Obj_lock.SetActive(true);
 						
@@ -141,6 +141,7 @@ public class script_obj_field_list : MonoBehaviour {
 		float l_offset = m_area_spring_panel.target.x;
 				
 		if(l_offset > ( -1 * 140.0f )) {
+			Memory.Instance.FieldList_index = "1";
 			AreaIndexMoveSpring("1");
 		}
 		else {

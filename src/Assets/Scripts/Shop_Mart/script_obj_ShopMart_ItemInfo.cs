@@ -132,22 +132,22 @@ public class script_obj_ShopMart_ItemInfo : MonoBehaviour {
 			l_check = false;
 		}
 
-		if(l_check) {
-			m_btn_buy.spriteName = "ui2_btn_type_2_0";
-		}
-		else {
-			m_btn_buy.spriteName = "ui2_btn_type_2_2";
-		}
-
 		//算出最後費用
 		m_set_price = m_shop_DB["price_value"].ToInt();
 		m_Item_price_icon.spriteName = MainSystem.Load_IconSprite(m_shop_DB["price_type"] , null , "1");
-		if(Memory.Instance.User_Money >= m_set_price) {
+		if((m_shop_DB["price_type"] == "star" ? Memory.Instance.User_Star : Memory.Instance.User_Money) >= m_set_price) {
 			m_Item_price_value.text = string.Format("[ffffff]{0}" , m_set_price);
 		}
 		else {
 			l_check = false;
 			m_Item_price_value.text = string.Format("[ff0000]{0}" , m_set_price);
+		}
+
+		if(l_check) {
+			m_btn_buy.spriteName = "ui2_btn_type_2_0";
+		}
+		else {
+			m_btn_buy.spriteName = "ui2_btn_type_2_2";
 		}
 	}
 

@@ -87,6 +87,7 @@ public class script_obj_Dorong : MonoBehaviour {
 						"txt_dorong_alert",
 						"txt_system_ok"
 					);
+					return;
 				}
 			}else if(curAds == "unityads"){
 				if(UnityAdsHelper.isReady("rewardedVideoZone")){

@@ -195,9 +195,9 @@ public class script_obj_ItemInfo : MonoBehaviour {
 			case "exp" :
 				if (Memory.Instance.User_Lv < Memory.Instance.User_MaxLv) {
 					Memory.Instance.User_Exp += m_set_sell_price;
-					if (Memory.Instance.User_Exp >= Memory.Instance.User_ExpNext) {
+					while (Memory.Instance.User_Exp >= Memory.Instance.User_ExpNext) {
 						Memory.Instance.User_Lv++;
-						Memory.Instance.User_Exp = 0;
+						Memory.Instance.User_Exp = Memory.Instance.User_Lv < Memory.Instance.User_MaxLv ? Memory.Instance.User_Exp - Memory.Instance.User_ExpNext : 0;
 						MainSystem.Calc_UserStatus ();
 						IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.retention(string.Format("Level_Up_{0}", Memory.Instance.User_Lv));
 						SceneControl.FxLevelUp (false);

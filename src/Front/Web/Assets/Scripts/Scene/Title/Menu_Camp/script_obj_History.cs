@@ -37,7 +37,7 @@ public class script_obj_History : MonoBehaviour
 				}
 				limitIdx++;
 			}
-			m_lbl_content.text = sum_txt.Substring (0, sum_txt.Length - 1);
+			m_lbl_content.text = sum_txt.Substring (0, sum_txt.Length - System.Environment.NewLine.Length);
 		}
 	}
 
