@@ -87,7 +87,7 @@ public class VersionChecker : MonoBehaviour {
 		}
 		else
 		{
-			arg_del_Result(0);
+			arg_del_Result(-1);
 		}
 	}
 
@@ -104,7 +104,7 @@ public class VersionChecker : MonoBehaviour {
 		XmlDocument xmldoc_Server = new XmlDocument();
 		xmldoc_Server.XmlResolver = null;
 		
-		if (string.IsNullOrEmpty(www_PatchList.text.Trim()))
+		if (www_PatchList.error != null || string.IsNullOrEmpty(www_PatchList.text.Trim()))
 		{
 			arg_del_Result(0, null);
 		}

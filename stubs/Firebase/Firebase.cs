@@ -92,6 +92,17 @@ namespace FirebaseCSharp
 		// Replaces the value at this path (null removes it), as a PUT does.
 		public void SetValue(object value)
 		{
+			Write(value, false);
+		}
+
+		// Replaces the children the value names and keeps the others, as a PATCH does.
+		public void UpdateValue(object value)
+		{
+			Write(value, true);
+		}
+
+		void Write(object value, bool merge)
+		{
 			DataSnapshot snapshot;
 			try
 			{
@@ -100,6 +111,20 @@ namespace FirebaseCSharp
 				if (root == null)
 					root = new JsonObject();
 				JsonNode node = JsonSerializer.SerializeToNode(value);
+				if (merge)
+				{
+					JsonNode old = root;
+					if (path != "")
+						foreach (string key in path.Split('/'))
+							old = old is JsonObject ? old[key] : null;
+					JsonObject merged = old is JsonObject ? (JsonObject)old.DeepClone() : new JsonObject();
+					foreach (KeyValuePair<string, JsonNode> child in new List<KeyValuePair<string, JsonNode>>((JsonObject)node))
+					{
+						((JsonObject)node).Remove(child.Key);
+						merged[child.Key] = child.Value;
+					}
+					node = merged;
+				}
 				if (path == "")
 					root = node as JsonObject ?? new JsonObject();
 				else

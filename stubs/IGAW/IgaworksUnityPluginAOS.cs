@@ -67,17 +67,30 @@ namespace IgaworksUnityAOS
 			{
 			}
 
+			// The server answers the give-reward requests only after every pending reward has been told.
 			public static void getClientPendingRewardItems()
 			{
+				giveRequests = new List<string[]>();
 				foreach (string[] reward in pendingRewards.ToArray())
 				{
 					if (OnGetRewardInfo != null)
 						OnGetRewardInfo(reward[0], reward[1], reward[2], reward[3], reward[4]);
 				}
+				List<string[]> requests = giveRequests;
+				giveRequests = null;
+				foreach (string[] request in requests)
+					didGiveRewardItem(request[0], request[1]);
 			}
+
+			static List<string[]> giveRequests;	// { cv, reward key } asked while the pending rewards are told
 
 			public static void didGiveRewardItem(string cv, string rewardKey)
 			{
+				if (giveRequests != null)
+				{
+					giveRequests.Add(new string[] { cv, rewardKey });
+					return;
+				}
 				int index = pendingRewards.FindIndex(r => r[3] == cv && r[4] == rewardKey);
 				if (index >= 0)
 					pendingRewards.RemoveAt(index);

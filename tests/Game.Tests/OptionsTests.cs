@@ -84,9 +84,7 @@ public class OptionsTests
 			Assert.Contains("Wait 11h 59m.", p.Do("click Panel_Option(Clone) OnClick_SaveCloudData ui2_btn_type_1_2", "wait 1"));
 			string player = Described();
 
-			foreach (string file in Directory.GetFiles(p.SaveDir))
-				if (Path.GetFileName(file) != "firebase.json") File.Delete(file);
-			p.Again();
+			Fresh(p, "g1234567890123456789");
 			Assert.Contains("Restore your backup?", p.Do("click Scene_Title OnClick_LoadBackupData", "wait 1"));
 			Assert.Contains("Your data was restored.", p.Do("click Panel_Confirm(Clone) OnClick_Ok", "wait 3"));
 			p.Do("click Panel_Alert(Clone) CloseWindow", "wait 14");
@@ -95,6 +93,32 @@ public class OptionsTests
 			Assert.False(MainSystem.Load_BackupState());
 			Assert.Empty(Engine.Exceptions);
 		}
+	}
+
+	// Players share the one database: a backup writes only its own player's entry.
+	[Fact]
+	public void BackupKeepsAnotherPlayersBackup()
+	{
+		using (Play p = new Play("g9876543210987654321"))
+		{
+			InOptions(p);
+			p.Do("click Panel_Option(Clone) OnClick_SaveCloudData ui2_btn_type_1_1", "wait 1", "click Panel_Confirm(Clone) OnClick_Ok", "wait 3");
+			Fresh(p, "g1234567890123456789");
+			InOptions(p);
+			Assert.Contains("Backup complete.", p.Do("click Panel_Option(Clone) OnClick_SaveCloudData ui2_btn_type_1_1", "wait 1", "click Panel_Confirm(Clone) OnClick_Ok", "wait 3"));
+			Fresh(p, "g9876543210987654321");
+			p.Do("click Scene_Title OnClick_LoadBackupData", "wait 1");
+			Assert.Contains("Your data was restored.", p.Do("click Panel_Confirm(Clone) OnClick_Ok", "wait 3"));
+		}
+	}
+
+	// A new start on this device for that player, with only the database left.
+	static void Fresh(Play p, string a_player)
+	{
+		foreach (string file in Directory.GetFiles(p.SaveDir))
+			if (Path.GetFileName(file) != "firebase.json") File.Delete(file);
+		PlayGameServices.LocalPlayerId = a_player;
+		p.Again();
 	}
 
 	[Fact]

@@ -73,24 +73,26 @@ public class StartTests
 		}
 	}
 
-	// The resource server answers with another version, is down, or is not there.
+	// The resource server answers with another version, is down, or is not there, or its version file is.
 	[Theory]
 	[InlineData("2.0.0", "A new version is out.", "OnClick_Ok", "store")]
 	[InlineData("0", "The server is under maintenance.", "OnClick_Ok", "retry")]
 	[InlineData("1", "The server is under maintenance.", "OnClick_Cancel", "quit")]
 	[InlineData(null, "Cannot connect to the server.", "CloseWindow", "restart")]
+	[InlineData("", "Cannot connect to the server.", "CloseWindow", "restart")]
 	public void VersionCheckBranches(string a_version, string a_message, string a_button, string a_then)
 	{
 		string server = Path.Combine(Path.GetTempPath(), "game-server-" + Guid.NewGuid().ToString("N"));
 		CopyFolder(Path.Combine(AppContext.BaseDirectory, "resource-server"), server);
 		string android = Path.Combine(server, "AssetBundles_ENG", "Android");
 		if (a_version == null) File.Delete(Path.Combine(android, "path.cfg"));
+		else if (a_version == "") File.Delete(Path.Combine(android, "live", "1.0.0", "version.cfg"));
 		else File.WriteAllText(Path.Combine(android, "live", "1.0.0", "version.cfg"), "<version value=\"" + a_version + "\"/>");
 		using (Play p = new Play("g1234567890123456789", "http://resource.gameserver.example:14001=file://" + server))
 		{
 			string screen = p.Do("wait 6.5");
 			Assert.Contains(a_message, screen);
-			string window = a_version == null ? "Panel_Alert(Clone)" : "Panel_Confirm(Clone)";
+			string window = string.IsNullOrEmpty(a_version) ? "Panel_Alert(Clone)" : "Panel_Confirm(Clone)";
 			screen = p.Do("click " + window + " " + a_button, "wait 1");
 			if (a_then == "store") Assert.Equal("https://play.google.com/store/apps/details?id=com.syderex.chefkingglobal", Application.LastOpenedURL);
 			if (a_then == "retry") Assert.Contains(a_message, screen);

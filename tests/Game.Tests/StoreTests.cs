@@ -157,4 +157,17 @@ public class StoreTests
 			Assert.Empty(Engine.Exceptions);
 		}
 	}
+
+	[Fact]
+	public void OfferwallRewardsConfirmedTogetherEachGiveTheirOwnStars()
+	{
+		using (Play p = InStore("0"))
+		{
+			IgaworksUnityPluginAOS.TestQueueOfferwallReward("Install a game", 7);
+			IgaworksUnityPluginAOS.TestQueueOfferwallReward("Watch a trailer", 3);
+			string rewarded = p.Do("click Panel_Store(Clone) OnClick_TabMenu 3", "wait 1");
+			Assert.Contains("You got 7 stars!", rewarded);
+			Assert.Contains("Panel_Top/m_lbl_Star: 15", rewarded);
+		}
+	}
 }

@@ -4,10 +4,11 @@ using IgaworksUnityAOS;
 using OwlCodeExtensions;
 
 using System;
+using System.Collections.Generic;
 
 public class IGAWManager : MonoBehaviour {
 
-    private int get_reward;
+    private Dictionary<string, int> get_reward = new Dictionary<string, int>();
 
 	// Use this for initialization
 	void Awake () {
@@ -64,7 +65,7 @@ public class IGAWManager : MonoBehaviour {
 
     void mOnGetRewardInfo(string campaignkey, string campaignname, string quantity, string cv, string rewardkey) {
 
-        get_reward = quantity.ToInt();
+        get_reward[rewardkey] = quantity.ToInt();
 
         IgaworksUnityPluginAOS.Common.didGiveRewardItem(cv, rewardkey);
     }
@@ -73,13 +74,13 @@ public class IGAWManager : MonoBehaviour {
         if (isSuccess)
         {
             // 보상지급 성공
-            Memory.Instance.User_Star += get_reward;
+            Memory.Instance.User_Star += get_reward[rewardkey];
             MainSystem.Save_UserDataToLocal();
 
             GameObject.Find("Panel_Store(Clone)").GetComponent<script_obj_Store>().UpdateMenu_UserInfo();
             script_obj_Menu_Top.ViewMenuTop_Info();
 
-            string l_msg = string.Format(MainSystem.Load_StringFromTextDB("txt_store_offerwall_get"), get_reward);
+            string l_msg = string.Format(MainSystem.Load_StringFromTextDB("txt_store_offerwall_get"), get_reward[rewardkey]);
             SceneControl.ShowMsg(l_msg, MainSystem.Load_StringFromTextDB("txt_system_ok"));
         }
         else

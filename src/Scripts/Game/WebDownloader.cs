@@ -12,7 +12,7 @@ public class WebDownloader
 
 	IEnumerator cor_Load(string a_url, Action<Texture2D> a_complete, Action<string> a_fail)
 	{
-		WWW www = new WWW(a_url);
+		using WWW www = new WWW(a_url);
 		yield return www;
 
 		if (www.error != null)

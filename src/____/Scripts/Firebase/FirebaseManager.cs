@@ -221,7 +221,7 @@ public class FirebaseManager : MonoBehaviour {
         m.Add("backup_state", "1");
         frb_json.Add(Memory.Instance.User_UID, m);
 
-        StartCoroutine(Firebase.ToCoroutine(firebase.SetValue, frb_json));
+        StartCoroutine(Firebase.ToCoroutine(firebase.UpdateValue, frb_json));
     }
     #endregion
     #region [Check State]
