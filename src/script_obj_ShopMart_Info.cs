@@ -127,7 +127,7 @@ public class script_obj_ShopMart_Info : MonoBehaviour
 		}
 		m_Create_Recipe_Item.text = recipe_string;
 		m_set_price = m_Item_DB["price_value"].ToInt();
-		if((m_Item_DB["price_type"] == "star" ? Memory.Instance.User_Star : Memory.Instance.User_Money) >= m_set_price)
+		if(m_Item_DB["price_type"] == "star" ? MainSystem.CheckStar(m_set_price) : MainSystem.CheckMoney(m_set_price))
 		{
 		m_lbl_price.text = string.Format("[ffffff]{0} {1}",m_set_price,MainSystem.Load_StringFromTextDB("txt_system_" + m_Item_DB["price_type"]));
 		}else

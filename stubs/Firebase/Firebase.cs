@@ -113,16 +113,9 @@ namespace FirebaseCSharp
 				JsonNode node = JsonSerializer.SerializeToNode(value);
 				if (merge)
 				{
-					JsonNode old = root;
-					if (path != "")
-						foreach (string key in path.Split('/'))
-							old = old is JsonObject ? old[key] : null;
-					JsonObject merged = old is JsonObject ? (JsonObject)old.DeepClone() : new JsonObject();
-					foreach (KeyValuePair<string, JsonNode> child in new List<KeyValuePair<string, JsonNode>>((JsonObject)node))
-					{
-						((JsonObject)node).Remove(child.Key);
-						merged[child.Key] = child.Value;
-					}
+					JsonObject merged = At(root) is JsonObject old ? (JsonObject)old.DeepClone() : new JsonObject();
+					foreach (KeyValuePair<string, JsonNode> child in (JsonObject)node)
+						merged[child.Key] = child.Value?.DeepClone();
 					node = merged;
 				}
 				if (path == "")
@@ -165,13 +158,7 @@ namespace FirebaseCSharp
 			try
 			{
 				string file = Path.Combine(Application.persistentDataPath, FileName);
-				JsonNode node = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : null;
-				if (path != "")
-				{
-					foreach (string key in path.Split('/'))
-						node = node is JsonObject ? node[key] : null;
-				}
-				snapshot = Snapshot(node);
+				snapshot = Snapshot(At(File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : null));
 			}
 			catch (Exception e)
 			{
@@ -181,6 +168,15 @@ namespace FirebaseCSharp
 			}
 			if (OnFetchSuccess != null)
 				OnFetchSuccess(this, snapshot);
+		}
+
+		// The node at this path under the given root, or null.
+		JsonNode At(JsonNode node)
+		{
+			if (path != "")
+				foreach (string key in path.Split('/'))
+					node = node is JsonObject ? node[key] : null;
+			return node;
 		}
 
 		static DataSnapshot Snapshot(JsonNode node)

@@ -135,7 +135,7 @@ public class script_obj_ShopMart_ItemInfo : MonoBehaviour {
 		//算出最後費用
 		m_set_price = m_shop_DB["price_value"].ToInt();
 		m_Item_price_icon.spriteName = MainSystem.Load_IconSprite(m_shop_DB["price_type"] , null , "1");
-		if((m_shop_DB["price_type"] == "star" ? Memory.Instance.User_Star : Memory.Instance.User_Money) >= m_set_price) {
+		if(m_shop_DB["price_type"] == "star" ? MainSystem.CheckStar(m_set_price) : MainSystem.CheckMoney(m_set_price)) {
 			m_Item_price_value.text = string.Format("[ffffff]{0}" , m_set_price);
 		}
 		else {
