@@ -116,10 +116,10 @@ public static class MainSystem
 
 	public static Color ConvertColor(int color_r, int color_g, int color_b, int color_a = 255)
 	{
-		float r = (float)color_r / 255f;
-		float g = (float)color_g / 255f;
-		float b = (float)color_b / 255f;
-		float a = (float)color_a / 255f;
+		float r = color_r / 255f;
+		float g = color_g / 255f;
+		float b = color_b / 255f;
+		float a = color_a / 255f;
 		return new Color(r, g, b, a);
 	}
 
@@ -1051,12 +1051,12 @@ public static class MainSystem
 		return string.Format("{0}_{1}_{2}", a_categori, a_type, a_image);
 	}
 
-	public static string Load_ImageEquipSprite(string a_item_id)
+	public static string Load_ImageEquipSprite(string a_save_key)
 	{
 		
-		Dictionary<string, string> rt_item = Load_EquipItemDB (a_item_id);
+		Dictionary<string, string> rt_item = Load_EquipItemDB (a_save_key);
 		if (rt_item ["categori"] == "head") {
-			return string.Format("head_{0}", a_item_id);
+			return string.Format("head_{0}", a_save_key);
 		}
 		return string.Format("{0}_{1}_{2}", rt_item["categori"], rt_item["type"], rt_item["img"]);
 	}
@@ -1101,8 +1101,8 @@ public static class MainSystem
 
 	public static bool Load_BackupState()
 	{
-		string timeStr = Load.LoadString (new SimpleAES ().Encrypt ("Backup_State"));
-		if(string.IsNullOrEmpty(timeStr))
+		string stateStr = Load.LoadString (new SimpleAES ().Encrypt ("Backup_State"));
+		if(string.IsNullOrEmpty(stateStr))
 		    return false;
 
 		return true;
