@@ -12,7 +12,7 @@ public class LogManager : MonoBehaviour
     {
         if ( ES2.Exists( m_log_filename ) )
         {
-            LoadAllPrefabs();
+            LoadAllLog();
         }
 
         DontDestroyOnLoad( gameObject );
@@ -20,7 +20,7 @@ public class LogManager : MonoBehaviour
 
 	#endregion // MonoBehaviours
 
-    private void LoadAllPrefabs()
+    private void LoadAllLog()
     {
         int LogCount = ES2.Load<int>( m_log_filename + "?tag=LogCount" );
         for ( int i = 0; i < LogCount; ++i )
