@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using IgaworksUnityAOS;
 using Myevan;
 using OwlCodeExtensions;
@@ -37,8 +36,6 @@ public class script_obj_Option : MonoBehaviour
     private TimeSpan rest_time;
 
     private FirebaseManager m_firebase;
-
-    private static Dictionary<string, int> hs;
 
     public void ShowOptionPanel()
     {
@@ -192,7 +189,7 @@ public class script_obj_Option : MonoBehaviour
             string a_text = string.Format("{0}], [ver {1}", MainSystem.ShowPID(Memory.Instance.User_PID), Memory.Instance.AppVersion);
             string a_format = string.Format(MainSystem.Load_StringFromTextDB("txt_option_cs_mail_text"), a_text);
             string text3 = MyEscapeURL(a_format);
-            if ((bool)FindObjectOfType<LogManager>())
+            if (FindObjectOfType<LogManager>())
             {
                 LogManager logHandler = FindObjectOfType<LogManager>();
                 logHandler.SaveAllLog();

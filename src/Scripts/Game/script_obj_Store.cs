@@ -477,7 +477,7 @@ public class script_obj_Store : MonoBehaviour
 			}
 			else
 			{
-				double set_remain_time = m_load_ad_time + m_AdCooltime - (double)ServerTime.TimeStamp;
+				double set_remain_time = m_load_ad_time + m_AdCooltime - ServerTime.TimeStamp;
 				
 				m_lbl_Cooltime_AD.text = string.Format("{0:D2}:{1:D2}:{2:D2}", Mathf.FloorToInt((float)set_remain_time / 60 / 60), Mathf.FloorToInt((float)set_remain_time / 60 % 60), Mathf.FloorToInt((float)set_remain_time % 60));
 			}

@@ -99,8 +99,7 @@ public class script_scene_Title : MonoBehaviour
 		m_btn_GoogleLogin.SetActive(false);
 		m_btn_GameStart.SetActive(false);
 		
-		ServerTime t_temp = GameObject.FindObjectOfType<ServerTime>();
-			t_temp.ConnectServerTime();
+		GameObject.FindObjectOfType<ServerTime>().ConnectServerTime();
 		
 		//공지사항 팝업 관련 초기화
 		ShowNoticeImages();
@@ -159,7 +158,6 @@ public class script_scene_Title : MonoBehaviour
 			}
 			else if(MainSystem.Load_SettingDB("setting_notice_image_type") == "1"){
 				string t_os_str = "Android";
-				t_os_str = "Android";
 				string t_str = string.Format("{0}/AssetBundles_{1}/{2}/{3}",
 					Memory.Instance.Server_Resource, Memory.Instance.Device_Language.ToUpper(),t_os_str, MainSystem.Load_SettingDB("setting_notice_image_url"));
 
@@ -236,8 +234,7 @@ public class script_scene_Title : MonoBehaviour
 			IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.firstTimeExperience("CompleteGoogleLogin");
 			IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.retention("CompleteGoogleLogin");
 		
-			GPGPlayerInfo t_temp = PlayGameServices.getLocalPlayerInfo(); 
-			Memory.Instance.User_PID = t_temp.playerId;
+			Memory.Instance.User_PID = PlayGameServices.getLocalPlayerInfo().playerId;
 			Memory.Instance.User_UID = MainSystem.GetUID(Memory.Instance.User_PID);
 		}
 	}

@@ -102,9 +102,7 @@ public class script_scene_Logo : MonoBehaviour
 
 	private void OnClick_MoveUpdate()
 	{
-		string url_string = null;
-		url_string = MainSystem.Load_SettingDB ("setting_url_store_aos");
-		Application.OpenURL (url_string);
+		Application.OpenURL (MainSystem.Load_SettingDB ("setting_url_store_aos"));
 
 	}
 
@@ -253,7 +251,7 @@ public class script_scene_Logo : MonoBehaviour
 
 		Memory.Instance.User_AP_ChargeTime = MainSystem.Load_SettingDB ("setting_ap_charge_time").ToDouble();
 
-		Memory.Instance.User_MaxLv = Memory.Instance.User_MaxLv = MainSystem.Load_SettingDB ("setting_user_max_lv").ToInt();
+		Memory.Instance.User_MaxLv = MainSystem.Load_SettingDB ("setting_user_max_lv").ToInt();
 
 		Memory.Instance.User_PID = null;
 		Memory.Instance.User_UID = null;
