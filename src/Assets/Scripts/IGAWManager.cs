@@ -103,7 +103,7 @@ public class IGAWManager : MonoBehaviour {
         Debug.Log(l_convert_result);
 
         string l_type = l_convert_result.Substring(0, 1);
-        int l_reward_value_4 = l_convert_result.Substring(1, 6).ToInt();
+        int l_reward_value = l_convert_result.Substring(1, 6).ToInt();
         // 앞에서 앞자리 제거 뒤에 6자 읽어내기.
         int l_reward_fix_value = l_convert_result.Substring(1, 4).ToInt();
         int l_reward_fix_qut = l_convert_result.Substring(5, 2).ToInt();
@@ -116,23 +116,23 @@ public class IGAWManager : MonoBehaviour {
             case "1":
                 // 코인
                 l_log += string.Format("UseCoupon Coin{0}", Memory.Instance.User_Money);
-                Memory.Instance.User_Money += l_reward_value_4;
-                l_log += string.Format(">{0}(+{1})", Memory.Instance.User_Money, l_reward_value_4);
-                l_msg = string.Format(MainSystem.Load_StringFromTextDB("txt_coupon_result_1"), l_reward_value_4);
+                Memory.Instance.User_Money += l_reward_value;
+                l_log += string.Format(">{0}(+{1})", Memory.Instance.User_Money, l_reward_value);
+                l_msg = string.Format(MainSystem.Load_StringFromTextDB("txt_coupon_result_1"), l_reward_value);
                 break;
             case "2":
                 // 스타
                 l_log += string.Format("UseCoupon Star{0}", Memory.Instance.User_Star);
-                Memory.Instance.User_Star += l_reward_value_4;
-                l_log += string.Format(">{0}(+{1})", Memory.Instance.User_Star, l_reward_value_4);
-                l_msg = string.Format(MainSystem.Load_StringFromTextDB("txt_coupon_result_2"), l_reward_value_4);
+                Memory.Instance.User_Star += l_reward_value;
+                l_log += string.Format(">{0}(+{1})", Memory.Instance.User_Star, l_reward_value);
+                l_msg = string.Format(MainSystem.Load_StringFromTextDB("txt_coupon_result_2"), l_reward_value);
                 break;
             case "3":
                 // AP
                 l_log += string.Format("UseCoupon AP{0}", Memory.Instance.User_AP_Bonus);
-                Memory.Instance.User_AP_Bonus += l_reward_value_4;
-                l_log += string.Format(">{0}(+{1})", Memory.Instance.User_AP_Bonus, l_reward_value_4);
-                l_msg = string.Format(MainSystem.Load_StringFromTextDB("txt_coupon_result_3"), l_reward_value_4);
+                Memory.Instance.User_AP_Bonus += l_reward_value;
+                l_log += string.Format(">{0}(+{1})", Memory.Instance.User_AP_Bonus, l_reward_value);
+                l_msg = string.Format(MainSystem.Load_StringFromTextDB("txt_coupon_result_3"), l_reward_value);
                 break;
             case "4":
                 // 재료.

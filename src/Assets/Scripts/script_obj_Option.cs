@@ -51,9 +51,9 @@ public class script_obj_Option : MonoBehaviour
         m_btn_BGM.value = Memory.Instance.VolumeBGM;
         m_btn_Push.value = !Load.LoadBool("PushSettingDisable");
         m_btn_TouchFx.value = !Load.LoadBool("TouchFxHide");
-        string text = string.Format("Client ver {0}", Memory.Instance.AppVersion);
-        text = text + Environment.NewLine + string.Format("Contents {0}", MainSystem.Load_SettingDB("setting_game_version"));
-        m_lbl_version.text = text;
+        string versionText = string.Format("Client ver {0}", Memory.Instance.AppVersion);
+        versionText = versionText + Environment.NewLine + string.Format("Contents {0}", MainSystem.Load_SettingDB("setting_game_version"));
+        m_lbl_version.text = versionText;
         if (Memory.Instance.Server_Resource != "http://203.0.113.10:14001")
         {
             for (int i = 0; i < m_obj_admin.Length; i++)
@@ -98,8 +98,8 @@ public class script_obj_Option : MonoBehaviour
         else
         {
             DateTime lastBackupTime = MainSystem.Load_BackupTime();
-            DateTime dateTime = lastBackupTime.AddHours(OwlStringExtensions.ToDouble(MainSystem.Load_SettingDB("setting_data_backup_limit")));
-            rest_time = dateTime - ServerTime.m_DateTime;
+            DateTime nextBackupTime = lastBackupTime.AddHours(OwlStringExtensions.ToDouble(MainSystem.Load_SettingDB("setting_data_backup_limit")));
+            rest_time = nextBackupTime - ServerTime.m_DateTime;
             if (rest_time.TotalSeconds <= 0.0)
             {
                 if (m_firebase == null)
@@ -184,31 +184,31 @@ public class script_obj_Option : MonoBehaviour
 
         if (MainSystem.Load_SettingDB("setting_cs_link") == "-")
         {
-            string text = MainSystem.Load_SettingDB("setting_cs_mail");
-            string text2 = MyEscapeURL(MainSystem.Load_StringFromTextDB("txt_option_cs_mail_subtitle"));
+            string mailAddress = MainSystem.Load_SettingDB("setting_cs_mail");
+            string subject = MyEscapeURL(MainSystem.Load_StringFromTextDB("txt_option_cs_mail_subtitle"));
             string a_text = string.Format("{0}], [ver {1}", MainSystem.ShowPID(Memory.Instance.User_PID), Memory.Instance.AppVersion);
             string a_format = string.Format(MainSystem.Load_StringFromTextDB("txt_option_cs_mail_text"), a_text);
-            string text3 = MyEscapeURL(a_format);
+            string body = MyEscapeURL(a_format);
             if (FindObjectOfType<LogManager>())
             {
                 LogManager logHandler = FindObjectOfType<LogManager>();
                 logHandler.SaveAllLog();
                 if (ES2.Exists(logHandler.m_log_filename))
                 {
-                    string text4 = MyEscapeURL(Application.persistentDataPath + "/" + logHandler.m_log_filename);
-                    Debug.Log("AAAA " + text4);
-                    Application.OpenURL("mailto:" + text + "?subject=" + text2 + "&attachment=" + text4 + "&body=" + text3);
+                    string attachment = MyEscapeURL(Application.persistentDataPath + "/" + logHandler.m_log_filename);
+                    Debug.Log("AAAA " + attachment);
+                    Application.OpenURL("mailto:" + mailAddress + "?subject=" + subject + "&attachment=" + attachment + "&body=" + body);
                 }
                 else
                 {
                     Debug.Log("BBBB");
-                    Application.OpenURL("mailto:" + text + "?subject=" + text2 + "&body=" + text3);
+                    Application.OpenURL("mailto:" + mailAddress + "?subject=" + subject + "&body=" + body);
                 }
             }
             else
             {
                 Debug.Log("CCCC");
-                Application.OpenURL("mailto:" + text + "?subject=" + text2 + "&body=" + text3);
+                Application.OpenURL("mailto:" + mailAddress + "?subject=" + subject + "&body=" + body);
             }
         }
         else

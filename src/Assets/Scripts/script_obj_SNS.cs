@@ -23,7 +23,7 @@ public class script_obj_SNS : MonoBehaviour
 
     private TwitterManager _getTwitter;
 
-    private bool m_IsAuntifivated;
+    private bool m_IsAuthenticated;
 
     public void Show_SNS_Share(string a_cook_name, string a_grade, string a_cook_point, string a_cook_icon)
     {
@@ -33,9 +33,9 @@ public class script_obj_SNS : MonoBehaviour
         m_lbl_cookname.text = Korean.ReplaceJosa(a_str);
         m_lbl_cookgrade.text = string.Format("{0}!", MainSystem.Load_StringFromTextDB(string.Format("txt_cook_result_grade{0}", a_grade)));
         m_obj_cook_icon.spriteName = a_cook_icon;
-        string text = base.transform.FindChild("Sprite_BG").GetComponent<UISprite>().spriteName;
-        text += "_Eng";
-        base.transform.FindChild("Sprite_BG").GetComponent<UISprite>().spriteName = text;
+        string bgSpriteName = base.transform.FindChild("Sprite_BG").GetComponent<UISprite>().spriteName;
+        bgSpriteName += "_Eng";
+        base.transform.FindChild("Sprite_BG").GetComponent<UISprite>().spriteName = bgSpriteName;
         script_obj_cook_review cookReview = FindObjectOfType<script_obj_cook_review>();
         m_npc_body.spriteName = cookReview.m_npc_body.spriteName;
         m_npc_head.spriteName = cookReview.m_npc_head.spriteName;

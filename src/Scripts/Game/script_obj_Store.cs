@@ -508,9 +508,9 @@ public class script_obj_Store : MonoBehaviour
 		}
 		else if (set_VideoAD == "adcolony")
 		{
-			bool m_check_adcolony = AdColonyManager.GetInstance.ShowAdColony(0);
+			bool adcolony_shown = AdColonyManager.GetInstance.ShowAdColony(0);
 			
-			if (!m_check_adcolony)
+			if (!adcolony_shown)
 			{
 				SceneControl.ShowAlert("txt_store_ad_not_ready", "txt_system_ok", null, null);
 				return;

@@ -48,33 +48,33 @@ public class FirebaseManager : MonoBehaviour {
 
         Dictionary<string, object> m = new Dictionary<string, object>(); // USER DEFAULT
         // USER INFO
-        Dictionary<string, object> m1 = new Dictionary<string, object>();
-        m1.Add("lv", Memory.Instance.User_Lv);
-        m1.Add("class", Memory.Instance.User_Class);
-        m1.Add("name", Memory.Instance.User_Name);
-        m1.Add("ap", Memory.Instance.User_AP);
-        m1.Add("ap_bonus", Memory.Instance.User_AP_Bonus);
-        m1.Add("money", Memory.Instance.User_Money);
-        m1.Add("star", Memory.Instance.User_Star);
-        m1.Add("exp", Memory.Instance.User_Exp);
-        m1.Add("bag1", MainSystem.Load_UserBag_Lv());
-        m1.Add("bag2", MainSystem.Load_UserBagEquip_Lv());
-        m1.Add("high_point", MainSystem.Load_HighScore(0));
-        m1.Add("high_cook", MainSystem.Load_HighScore(1));
-        m1.Add("avata", Memory.Instance.User_Avata);
-        m1.Add("equip_main", Memory.Instance.User_Equip_Main);
-        m1.Add("equip_sub", Memory.Instance.User_Equip_Sub);
-        m1.Add("equip_body", Memory.Instance.User_Equip_Body);
-        m1.Add("equip_head", Memory.Instance.User_Equip_Head);
-        m1.Add("tool_nam", Memory.Instance.User_Tool_Level["nam"]);
-        m1.Add("tool_tui", Memory.Instance.User_Tool_Level["tui"]);
-        m1.Add("tool_oven", Memory.Instance.User_Tool_Level["oven"]);
-        m1.Add("tool_pan", Memory.Instance.User_Tool_Level["pan"]);
-        m1.Add("daily_time", MainSystem.Load_DailyDay());
-        m1.Add("daily_ver", MainSystem.Load_DailyVer());
-        m1.Add("daily_count", MainSystem.Load_DailyCount());
-        m1.Add("iap_banner", Memory.Instance.IAP_Banner.ToString());
-        m.Add("default_data", m1);
+        Dictionary<string, object> default_data = new Dictionary<string, object>();
+        default_data.Add("lv", Memory.Instance.User_Lv);
+        default_data.Add("class", Memory.Instance.User_Class);
+        default_data.Add("name", Memory.Instance.User_Name);
+        default_data.Add("ap", Memory.Instance.User_AP);
+        default_data.Add("ap_bonus", Memory.Instance.User_AP_Bonus);
+        default_data.Add("money", Memory.Instance.User_Money);
+        default_data.Add("star", Memory.Instance.User_Star);
+        default_data.Add("exp", Memory.Instance.User_Exp);
+        default_data.Add("bag1", MainSystem.Load_UserBag_Lv());
+        default_data.Add("bag2", MainSystem.Load_UserBagEquip_Lv());
+        default_data.Add("high_point", MainSystem.Load_HighScore(0));
+        default_data.Add("high_cook", MainSystem.Load_HighScore(1));
+        default_data.Add("avata", Memory.Instance.User_Avata);
+        default_data.Add("equip_main", Memory.Instance.User_Equip_Main);
+        default_data.Add("equip_sub", Memory.Instance.User_Equip_Sub);
+        default_data.Add("equip_body", Memory.Instance.User_Equip_Body);
+        default_data.Add("equip_head", Memory.Instance.User_Equip_Head);
+        default_data.Add("tool_nam", Memory.Instance.User_Tool_Level["nam"]);
+        default_data.Add("tool_tui", Memory.Instance.User_Tool_Level["tui"]);
+        default_data.Add("tool_oven", Memory.Instance.User_Tool_Level["oven"]);
+        default_data.Add("tool_pan", Memory.Instance.User_Tool_Level["pan"]);
+        default_data.Add("daily_time", MainSystem.Load_DailyDay());
+        default_data.Add("daily_ver", MainSystem.Load_DailyVer());
+        default_data.Add("daily_count", MainSystem.Load_DailyCount());
+        default_data.Add("iap_banner", Memory.Instance.IAP_Banner.ToString());
+        m.Add("default_data", default_data);
 
         // USER INVEN
         ShowLog("INVEN=======================");
@@ -94,15 +94,15 @@ public class FirebaseManager : MonoBehaviour {
         ShowLog("INVEN Equip=================");
         if (Memory.Instance.User_InvenEquipment.Count > 0)
         {
-            Dictionary<string, object> i2 = new Dictionary<string, object>();
+            Dictionary<string, object> i = new Dictionary<string, object>();
             int index = 0;
             foreach (KeyValuePair<string, string> x in Memory.Instance.User_InvenEquipment)
             {
                 ShowLog(x.Key + "#" + x.Value);
-                i2.Add(index.ToString(), string.Format("{0}#{1}", x.Key, x.Value));
+                i.Add(index.ToString(), string.Format("{0}#{1}", x.Key, x.Value));
                 index++;
             }
-            m.Add("inven_equip_data", i2);
+            m.Add("inven_equip_data", i);
         }
 
         // USER DOGAM
@@ -176,45 +176,45 @@ public class FirebaseManager : MonoBehaviour {
         }
 
         // USER COOLTIME
-        Dictionary<string, object> i3 = new Dictionary<string, object>();
-        i3.Add("ad_field", MainSystem.Load_CoolTime("AD_TIME_FIELD"));
-        i3.Add("ad_dorong", MainSystem.Load_CoolTime("AD_TIME_DORONG"));
-        i3.Add("ad_store", MainSystem.Load_CoolTime("AD_TIME_STORE"));
-        i3.Add("class_up", MainSystem.Load_CoolTime("COOL_TIME_ClassUp"));
-        i3.Add("ap_charge", MainSystem.Load_AP_Time());
-        m.Add("cooltime_data", i3);
+        Dictionary<string, object> cooltime_data = new Dictionary<string, object>();
+        cooltime_data.Add("ad_field", MainSystem.Load_CoolTime("AD_TIME_FIELD"));
+        cooltime_data.Add("ad_dorong", MainSystem.Load_CoolTime("AD_TIME_DORONG"));
+        cooltime_data.Add("ad_store", MainSystem.Load_CoolTime("AD_TIME_STORE"));
+        cooltime_data.Add("class_up", MainSystem.Load_CoolTime("COOL_TIME_ClassUp"));
+        cooltime_data.Add("ap_charge", MainSystem.Load_AP_Time());
+        m.Add("cooltime_data", cooltime_data);
 
         // USER RECORD
-        Dictionary<string, object> i4 = new Dictionary<string, object>();
-        i4.Add("record_firstlogin", Memory.Instance.Record_First_Login);
-        i4.Add("record_logincount", Memory.Instance.Record_Login_Count);
+        Dictionary<string, object> record_data = new Dictionary<string, object>();
+        record_data.Add("record_firstlogin", Memory.Instance.Record_First_Login);
+        record_data.Add("record_logincount", Memory.Instance.Record_Login_Count);
         //DAMAGE
-        i4.Add("record_bestdmg", Memory.Instance.Record_Best_DMG);
-        i4.Add("record_bestmonster", Memory.Instance.Record_Best_DMG_Monster);
+        record_data.Add("record_bestdmg", Memory.Instance.Record_Best_DMG);
+        record_data.Add("record_bestmonster", Memory.Instance.Record_Best_DMG_Monster);
         //BATTLE
-        i4.Add("record_killmonster", Memory.Instance.Record_Battle_Kill_monster);
-        i4.Add("record_killboss", Memory.Instance.Record_Battle_Kill_boss);
-        i4.Add("record_killplayer", Memory.Instance.Record_Battle_Kill_player);
+        record_data.Add("record_killmonster", Memory.Instance.Record_Battle_Kill_monster);
+        record_data.Add("record_killboss", Memory.Instance.Record_Battle_Kill_boss);
+        record_data.Add("record_killplayer", Memory.Instance.Record_Battle_Kill_player);
         //FIELD
-        i4.Add("record_fielditem", Memory.Instance.Record_Field_Get_Item);
+        record_data.Add("record_fielditem", Memory.Instance.Record_Field_Get_Item);
         //COOK
-        i4.Add("record_cookcount", Memory.Instance.Record_Cook_Count);
-        i4.Add("record_cookgrade1", Memory.Instance.Record_Cook_grade_1);
-        i4.Add("record_cookgrade2", Memory.Instance.Record_Cook_grade_2);
-        i4.Add("record_cookgrade3", Memory.Instance.Record_Cook_grade_3);
-        i4.Add("record_cookgrade4", Memory.Instance.Record_Cook_grade_4);
-        i4.Add("record_cookgrade5", Memory.Instance.Record_Cook_grade_5);
+        record_data.Add("record_cookcount", Memory.Instance.Record_Cook_Count);
+        record_data.Add("record_cookgrade1", Memory.Instance.Record_Cook_grade_1);
+        record_data.Add("record_cookgrade2", Memory.Instance.Record_Cook_grade_2);
+        record_data.Add("record_cookgrade3", Memory.Instance.Record_Cook_grade_3);
+        record_data.Add("record_cookgrade4", Memory.Instance.Record_Cook_grade_4);
+        record_data.Add("record_cookgrade5", Memory.Instance.Record_Cook_grade_5);
         //CREATE
-        i4.Add("record_createmain", Memory.Instance.Record_Create_main);
-        i4.Add("record_createsub", Memory.Instance.Record_Create_sub);
-        i4.Add("record_createhead", Memory.Instance.Record_Create_head);
-        i4.Add("record_createbody", Memory.Instance.Record_Create_body);
+        record_data.Add("record_createmain", Memory.Instance.Record_Create_main);
+        record_data.Add("record_createsub", Memory.Instance.Record_Create_sub);
+        record_data.Add("record_createhead", Memory.Instance.Record_Create_head);
+        record_data.Add("record_createbody", Memory.Instance.Record_Create_body);
         //ETC
-        i4.Add("record_videoads", Memory.Instance.Record_VideoAds_View);
+        record_data.Add("record_videoads", Memory.Instance.Record_VideoAds_View);
         Memory.Instance.Record_Backup_Count += 1;
         ShowLog("record_backupcnt " + Memory.Instance.Record_Backup_Count);
-        i4.Add("record_backupcnt", Memory.Instance.Record_Backup_Count);
-        m.Add("record_data", i4);
+        record_data.Add("record_backupcnt", Memory.Instance.Record_Backup_Count);
+        m.Add("record_data", record_data);
 
         m.Add("backup_time", ServerTime.m_DateTime.ToString());
         m.Add("gpgs_id", Memory.Instance.User_PID);
