@@ -325,7 +325,7 @@ public class script_obj_recipe_slot : MonoBehaviour
             float cookPoint = basePoint + this.m_set_main_mate_point + basePoint * this.m_set_main_mate_point / 4f;
             cookPoint += toolLevel;
             int equipBonus = Memory.Instance.User_Equip_Option["all"] + Memory.Instance.User_Equip_Option[this.m_RecipeData["genre"]] + Memory.Instance.User_Equip_Option[this.m_RecipeData["tool"]];
-            cookPoint += (float)equipBonus;
+            cookPoint += equipBonus;
             string grade = "1";
             if (toolLevel >= this.m_RecipeData["tool_lv_1"].ToSingle())
             {
@@ -369,7 +369,7 @@ public class script_obj_recipe_slot : MonoBehaviour
             int finalPoint = Mathf.RoundToInt(cookPoint);
             float expStartRatio = (float)Memory.Instance.User_Exp / (float)Memory.Instance.User_ExpNext;
             float expEndRatio = 1f;
-            string a_food_name = string.Format(this.m_RecipeData["name"], this.m_set_main_mate_name);
+            string foodName = string.Format(this.m_RecipeData["name"], this.m_set_main_mate_name);
             script_obj_Menu_Top.Change_AP(this.m_RecipeData["use_ap"].ToInt(), false);
             this.UnlockAchievement(finalPoint);
             PlayGameServices.incrementAchievement(MainSystem.Load_SettingDB(string.Format("setting_achievement_tool_{0}", this.m_RecipeData["tool"])), 1);
@@ -383,25 +383,25 @@ public class script_obj_recipe_slot : MonoBehaviour
                     MainSystem.Save_UserInvenToLocal();
                 }
             }
-            string a_highscore = "0";
+            string highscore = "0";
             if (finalPoint > MainSystem.Load_HighScore(0).ToInt())
             {
                 MainSystem.Save_HighScore(0, finalPoint.ToString());
-                MainSystem.Save_HighScore(1, a_food_name);
-                PlayGameServices.submitScore(Memory.Instance.LeaderBoardID_HighPoint, (long)finalPoint);
+                MainSystem.Save_HighScore(1, foodName);
+                PlayGameServices.submitScore(Memory.Instance.LeaderBoardID_HighPoint, finalPoint);
                 PlayGameServices.loadScoresForLeaderboard(Memory.Instance.LeaderBoardID_HighPoint, GPGLeaderboardTimeScope.AllTime, false, true);
-                a_highscore = "1";
+                highscore = "1";
             }
-            string a_exp_start = Memory.Instance.User_Exp.ToString();
+            string expStart = Memory.Instance.User_Exp.ToString();
             if (Memory.Instance.User_Lv < Memory.Instance.User_MaxLv)
             {
                 Memory.Instance.User_Exp += finalPoint;
             }
-            string a_exp_end = Memory.Instance.User_Exp.ToString();
-            string a_next_exp = Memory.Instance.User_ExpNext.ToString();
+            string expEnd = Memory.Instance.User_Exp.ToString();
+            string nextExp = Memory.Instance.User_ExpNext.ToString();
             if (Memory.Instance.User_Exp >= Memory.Instance.User_ExpNext)
             {
-                a_exp_end = Memory.Instance.User_ExpNext.ToString();
+                expEnd = Memory.Instance.User_ExpNext.ToString();
                 Memory.Instance.User_Lv++;
                 Memory.Instance.User_Exp = 0;
                 MainSystem.Level_Bonus();
@@ -413,7 +413,7 @@ public class script_obj_recipe_slot : MonoBehaviour
             {
                 expEndRatio = (float)Memory.Instance.User_Exp / (float)Memory.Instance.User_ExpNext;
             }
-            string a_up_master = null;
+            string upMaster = null;
             Memory.Instance.User_Money -= this.m_set_price;
             MainSystem.Get_Item("mate", this.m_set_main_mate, 1, false, true, false);
             if (this.m_sub_mate_list.Count > 0)
@@ -434,7 +434,7 @@ public class script_obj_recipe_slot : MonoBehaviour
                 date.Day,
                 date.Hour,
                 date.Minute,
-                a_food_name,
+                foodName,
                 MainSystem.Load_StringFromTextDB(string.Format("txt_cook_result_grade{0}", grade)),
                 finalPoint
             });
@@ -442,16 +442,16 @@ public class script_obj_recipe_slot : MonoBehaviour
             MainSystem.Save_History();
             Dictionary<string, string> result = new Dictionary<string, string>();
             result.Add("cook_icon", this.m_RecipeData["icon"]);
-            result.Add("cook_name", a_food_name);
+            result.Add("cook_name", foodName);
             result.Add("cook_point", finalPoint.ToString());
-            result.Add("up_master", a_up_master);
-            result.Add("exp_prev_start", a_exp_start);
-            result.Add("exp_prev", a_exp_end);
-            result.Add("next_prev", a_next_exp);
+            result.Add("up_master", upMaster);
+            result.Add("exp_prev_start", expStart);
+            result.Add("exp_prev", expEnd);
+            result.Add("next_prev", nextExp);
             result.Add("exp_start", expStartRatio.ToString());
             result.Add("exp_end", expEndRatio.ToString());
             result.Add("tool", this.m_RecipeData["tool"]);
-            result.Add("highscore", a_highscore);
+            result.Add("highscore", highscore);
             result.Add("food_grade", grade);
             result.Add("recipe_txt", this.m_RecipeData["name"]);
             result.Add("mate_txt", this.m_set_main_mate_name);

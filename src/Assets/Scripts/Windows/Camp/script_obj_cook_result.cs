@@ -196,16 +196,15 @@ public class script_obj_cook_result : MonoBehaviour
 
         Destroy(gameObject);
 
-        if (!Load.LoadBool("TUTORIAL_" + "tuto_5"))
+        if (!Load.LoadBool("TUTORIAL_tuto_5"))
         {
-            Save.SaveBool("TUTORIAL_" + "tuto_5",true);
+            Save.SaveBool("TUTORIAL_tuto_5",true);
             SceneControl.ShowNpcTalk("tuto_6");
         }
 
         if (GameObject.Find("Panel_Cook(Clone)"))
         {
-            script_obj_cook tmpCook = GameObject.Find("Panel_Cook(Clone)").GetComponent<script_obj_cook>();
-            tmpCook.ShowRecipeList(m_select_tool);
+            GameObject.Find("Panel_Cook(Clone)").GetComponent<script_obj_cook>().ShowRecipeList(m_select_tool);
         }
         else if (GameObject.Find("Panel_Class_Up(Clone)"))
         {
