@@ -22,7 +22,7 @@ public class script_obj_tool_upgrade_info : MonoBehaviour
 
     public UILabel m_lbl_try_btn;
 
-    private Dictionary<int, Dictionary<string, string>> get_tool_DB = new Dictionary<int, Dictionary<string, string>>();
+    private Dictionary<int, Dictionary<string, string>> m_tool_DB = new Dictionary<int, Dictionary<string, string>>();
 
     private string m_tool_name;
 
@@ -38,7 +38,7 @@ public class script_obj_tool_upgrade_info : MonoBehaviour
 
     private script_obj_cook m_cook_panel;
 
-    private bool m_no_need_item = true;
+    private bool m_has_need_item = true;
 
     public void ShowWindow(string a_tool_name)
     {
@@ -48,8 +48,8 @@ public class script_obj_tool_upgrade_info : MonoBehaviour
         base.transform.parent = GameObject.Find("UI Root").transform;
         base.transform.localPosition = new Vector2(0f, 0f);
         base.transform.localScale = new Vector3(1f, 1f, 1f);
-        this.get_tool_DB = OwlDataAssetManager.Instance.FindData("db_tool_upgrade", "tool", this.m_tool_name);
-        this.m_max_count = this.get_tool_DB.Count;
+        this.m_tool_DB = OwlDataAssetManager.Instance.FindData("db_tool_upgrade", "tool", this.m_tool_name);
+        this.m_max_count = this.m_tool_DB.Count;
         if (GameObject.Find("Panel_Cook(Clone)"))
         {
             this.m_cook_panel = UnityEngine.Object.FindObjectOfType<script_obj_cook>();
@@ -95,11 +95,11 @@ public class script_obj_tool_upgrade_info : MonoBehaviour
         this.m_lbl_name.text = string.Format(MainSystem.Load_StringFromTextDB("txt_cook_tool_title"), MainSystem.Load_StringFromTextDB(string.Format("txt_tool_{0}", this.m_tool_name)), toolLevel);
         this.m_obj_tool_image.namePrefix = string.Format("ui_tool_{0}_", this.m_tool_name);
         Dictionary<string, string> levelData = new Dictionary<string, string>();
-        for (int i = 0; i < this.get_tool_DB.Count; i++)
+        for (int i = 0; i < this.m_tool_DB.Count; i++)
         {
-            if (this.get_tool_DB[i]["level"] == toolLevel.ToString())
+            if (this.m_tool_DB[i]["level"] == toolLevel.ToString())
             {
-                levelData = this.get_tool_DB[i];
+                levelData = this.m_tool_DB[i];
             }
         }
         this.m_set_price = levelData["price"].ToInt();
@@ -120,7 +120,7 @@ public class script_obj_tool_upgrade_info : MonoBehaviour
             }
             else
             {
-                this.m_no_need_item = false;
+                this.m_has_need_item = false;
                 needText = string.Format("[ff0000][{0}] ({1}/{2})", needItemName, haveCount, levelData["need_count"]);
             }
         }
@@ -165,7 +165,7 @@ public class script_obj_tool_upgrade_info : MonoBehaviour
         {
             SceneControl.ShowAlert("txt_system_alert_coin", "txt_system_ok", null, null);
         }
-        else if (!this.m_no_need_item)
+        else if (!this.m_has_need_item)
         {
             SceneControl.ShowAlert("txt_system_alert_mate", "txt_system_ok", null, null);
         }

@@ -20,25 +20,25 @@ public class script_obj_cook_review : MonoBehaviour
         m_star_count = a_cook_data["food_grade"].ToInt();
 
         #region Name
-        Dictionary<int, Dictionary<string, string>> m_HeadFor = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_npc_name", "name_type", "1");
-        Dictionary<int, Dictionary<string, string>> m_HeadData = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_npc_name", "name_type", "head");
+        Dictionary<int, Dictionary<string, string>> secondNameData = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_npc_name", "name_type", "1");
+        Dictionary<int, Dictionary<string, string>> headData = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_npc_name", "name_type", "head");
 
-		string npcSecondName = m_HeadFor[UnityEngine.Random.Range(0, m_HeadFor.Count)]["value"];
-		int npcFaceindex = UnityEngine.Random.Range(0, m_HeadData.Count);
-		string npcFaceValue = m_HeadData[npcFaceindex]["value"];
-		string npcFirstName = m_HeadData[npcFaceindex]["name"];
+		string npcSecondName = secondNameData[UnityEngine.Random.Range(0, secondNameData.Count)]["value"];
+		int npcFaceindex = UnityEngine.Random.Range(0, headData.Count);
+		string npcFaceValue = headData[npcFaceindex]["value"];
+		string npcFirstName = headData[npcFaceindex]["name"];
 
 
 		m_lbl_npc_name.text = npcSecondName + " " + npcFirstName;
         #endregion
 
         #region Face
-        Dictionary<int, Dictionary<string, string>> m_BodyData = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_npc_name", "name_type", "body");
-        Dictionary<int, Dictionary<string, string>> m_HatData = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_npc_name", "name_type", "hat");
+        Dictionary<int, Dictionary<string, string>> bodyData = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_npc_name", "name_type", "body");
+        Dictionary<int, Dictionary<string, string>> hatData = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_npc_name", "name_type", "hat");
 
 
-		string npcHat = m_HatData[UnityEngine.Random.Range(0, m_HatData.Count)]["value"];
-		string npcBody = m_BodyData[UnityEngine.Random.Range(0, m_BodyData.Count)]["value"];
+		string npcHat = hatData[UnityEngine.Random.Range(0, hatData.Count)]["value"];
+		string npcBody = bodyData[UnityEngine.Random.Range(0, bodyData.Count)]["value"];
 
 		m_npc_head.spriteName = "head_" + npcFaceValue;
 		m_npc_body.spriteName = "cloth_body_" + npcBody;
@@ -53,21 +53,21 @@ public class script_obj_cook_review : MonoBehaviour
         #endregion
 
         #region Review
-        Dictionary<int, Dictionary<string, string>> m_ReviewData = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_cook_review", "star", a_cook_data["food_grade"]);
-        string tmpRandomText = m_ReviewData[UnityEngine.Random.Range(0,m_ReviewData.Count)]["text"].Replace("/n", Environment.NewLine);
-        tmpRandomText = tmpRandomText.Replace("[m]", a_cook_data["mate_txt"]);
-        tmpRandomText = tmpRandomText.Replace("[r]", a_cook_data["recipe_txt"]);
-        tmpRandomText = tmpRandomText.Replace("[c]", a_cook_data["cook_name"]);
-        tmpRandomText = tmpRandomText.Replace("[g]", a_cook_data["genre_txt"]);
-        tmpRandomText = tmpRandomText.Replace("[t]", a_cook_data["tool_txt"]);
+        Dictionary<int, Dictionary<string, string>> reviewData = OwlDataAssetComponent.OwlDataAssetManager.Instance.FindData("db_cook_review", "star", a_cook_data["food_grade"]);
+        string reviewText = reviewData[UnityEngine.Random.Range(0,reviewData.Count)]["text"].Replace("/n", Environment.NewLine);
+        reviewText = reviewText.Replace("[m]", a_cook_data["mate_txt"]);
+        reviewText = reviewText.Replace("[r]", a_cook_data["recipe_txt"]);
+        reviewText = reviewText.Replace("[c]", a_cook_data["cook_name"]);
+        reviewText = reviewText.Replace("[g]", a_cook_data["genre_txt"]);
+        reviewText = reviewText.Replace("[t]", a_cook_data["tool_txt"]);
 
         if (Memory.Instance.Device_Language == "Kor")
         {
-            m_lbl_review.text = Myevan.Korean.ReplaceJosa(tmpRandomText);
+            m_lbl_review.text = Myevan.Korean.ReplaceJosa(reviewText);
         }
         else
         {
-            m_lbl_review.text = tmpRandomText.Replace("{0}", string.Empty);
+            m_lbl_review.text = reviewText.Replace("{0}", string.Empty);
         }
         
 
@@ -76,10 +76,10 @@ public class script_obj_cook_review : MonoBehaviour
         #region Grade star
         for (int i = 0; i < 5; i++)
         {
-            GameObject tmpStar = m_grid_stars.transform.GetChild(i).gameObject;
+            GameObject star = m_grid_stars.transform.GetChild(i).gameObject;
 
             if (i >= m_star_count)
-                tmpStar.SetActive(false);
+                star.SetActive(false);
         }
 
         m_grid_stars.repositionNow = true;
@@ -87,7 +87,7 @@ public class script_obj_cook_review : MonoBehaviour
 
         m_panel_review.Fsm.Event("show");
 
-        Transform tmpNearGrade = m_panel_review.transform.FindChild("Label_subtitle_2");
-        tmpNearGrade.localPosition = new Vector3(tmpNearGrade.localPosition.x, -100f, tmpNearGrade.localPosition.z);
+        Transform nearGradeLabel = m_panel_review.transform.FindChild("Label_subtitle_2");
+        nearGradeLabel.localPosition = new Vector3(nearGradeLabel.localPosition.x, -100f, nearGradeLabel.localPosition.z);
     }
 }

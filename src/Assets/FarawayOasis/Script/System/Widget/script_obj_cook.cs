@@ -169,12 +169,12 @@ public class script_obj_cook : MonoBehaviour
 		m_obj_Panel_SelectMate.gameObject.SetActive(a_show);
 	}
 	
-	public void OnClick_Select_Tool(string a_menu_name)
+	public void OnClick_Select_Tool(string a_tool)
 	{
 		script_system_Sound.PlaySE_ID(0);
 		Memory.Instance.OpenWindow[0] = true;
 		
-		ShowRecipeList(a_menu_name);
+		ShowRecipeList(a_tool);
 	}
 	
 	public void ShowRecipeList(string a_tool)

@@ -73,8 +73,8 @@ public class script_obj_Menu_Camp : MonoBehaviour {
 		// Ver Check
 		if (Memory.Instance.Dev_PassSV == false) 
 		{
-			string _tmpClientVersion = MainSystem.Load_SettingDB ("setting_game_version");
-			GetComponent<VersionChecker> ().IsAvailableConVersion (string.Format ("{0}/AssetBundles_{1}/Android/{2}/", Memory.Instance.Server_Resource, Memory.Instance.Device_Language.ToUpper (), Memory.Instance.SET_PATH), _tmpClientVersion, Complete_CheckVersion);
+			string clientVersion = MainSystem.Load_SettingDB ("setting_game_version");
+			GetComponent<VersionChecker> ().IsAvailableConVersion (string.Format ("{0}/AssetBundles_{1}/Android/{2}/", Memory.Instance.Server_Resource, Memory.Instance.Device_Language.ToUpper (), Memory.Instance.SET_PATH), clientVersion, Complete_CheckVersion);
 		}
 
 		switch (a_menu_name) 
