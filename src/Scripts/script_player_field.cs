@@ -132,8 +132,7 @@ public class script_player_field : MonoBehaviour
 	
 	public float Get_PositionX()
 	{
-		float add_position = 0f;
-		add_position = 70f;
+		float add_position = 70f;
 		return transform.position.x + add_position;
 	}
 }

@@ -66,20 +66,20 @@ public class script_obj_monster : MonoBehaviour {
             }
         }
 
-        string[] m_monster = new string[count];
-        int[] m_prob = new int[count];
+        string[] monster_ids = new string[count];
+        int[] monster_probs = new int[count];
 
         for(int i = 0; i < 3; i++) {
-            string m_id = GetList["mon_" + (i + 1)];
-            string m_prb = GetList["mon_" + (i + 1) + "_prob"];
+            string mon_id = GetList["mon_" + (i + 1)];
+            string mon_prob = GetList["mon_" + (i + 1) + "_prob"];
 
-            if(m_id != "-") {
-                m_monster[i] = m_id;
-                m_prob[i] = m_prb.ToInt();
+            if(mon_id != "-") {
+                monster_ids[i] = mon_id;
+                monster_probs[i] = mon_prob.ToInt();
             }
         }
 
-        ProbCalc2    pbcl = new ProbCalc2(m_monster, m_prob);
+        ProbCalc2    pbcl = new ProbCalc2(monster_ids, monster_probs);
 
         return pbcl.GetNext().ToString();
     }
@@ -93,16 +93,16 @@ public class script_obj_monster : MonoBehaviour {
             }
         }
         
-        string[] fruit = new string[count];
+        string[] drop_slots = new string[count];
         int[]    odds  = new int[count];
 
         for(int i = 1; i <= count; i++) {
             string[] item_data = get_Mon_DB["drop" + i].Split('=');
-            fruit[i - 1] = i.ToString();
+            drop_slots[i - 1] = i.ToString();
             odds[i - 1] = item_data[2].ToInt();
         }
 
-        ProbCalc2    pbcl = new ProbCalc2(fruit, odds);
+        ProbCalc2    pbcl = new ProbCalc2(drop_slots, odds);
 
         return get_Mon_DB["drop" + pbcl.GetNext()].Split('=');
     }

@@ -55,11 +55,11 @@ public class event_scene_1 : MonoBehaviour
 
 
 		// title
-		UISprite lbl_title = m_obj_title.GetComponent<UISprite>() as UISprite;
-		lbl_title.spriteName = string.Format( "{0}_eng", lbl_title.spriteName );
-		lbl_title.MakePixelPerfect();
-		lbl_title.transform.localScale = new Vector3(6, 6, 0);
-		lbl_title.transform.localPosition = new Vector3(0, -550, 0);
+		UISprite title_sprite = m_obj_title.GetComponent<UISprite>();
+		title_sprite.spriteName = string.Format( "{0}_eng", title_sprite.spriteName );
+		title_sprite.MakePixelPerfect();
+		title_sprite.transform.localScale = new Vector3(6, 6, 0);
+		title_sprite.transform.localPosition = new Vector3(0, -550, 0);
 	}
 
 	private void OnComplete_ShowAirplane()

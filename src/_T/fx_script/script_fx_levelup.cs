@@ -53,16 +53,16 @@ public class script_fx_levelup : MonoBehaviour
 			if( m_level_up_1.GetComponent<UISprite>().spriteName.Contains("eng") == false )
 			{
 				// for eng
-				UISprite sprite = m_level_up_1.GetComponent<UISprite>() as UISprite;
+				UISprite sprite = m_level_up_1.GetComponent<UISprite>();
 				sprite.spriteName = string.Format( "{0}_eng", sprite.spriteName );
 				sprite.MakePixelPerfect();
 
 
-				sprite = m_level_up_2.GetComponent<UISprite>() as UISprite;
+				sprite = m_level_up_2.GetComponent<UISprite>();
 				sprite.spriteName = string.Format( "{0}_eng", sprite.spriteName );
 				sprite.MakePixelPerfect();
 
-				sprite = m_level_up_3.GetComponent<UISprite>() as UISprite;
+				sprite = m_level_up_3.GetComponent<UISprite>();
 				sprite.spriteName = string.Format( "{0}_eng", sprite.spriteName );
 				sprite.MakePixelPerfect();
 				

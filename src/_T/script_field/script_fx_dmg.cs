@@ -8,7 +8,7 @@ public class script_fx_dmg : MonoBehaviour
 
 	private void Start()
 	{
-		m_lbl = this.GetComponent<UILabel>() as UILabel;
+		m_lbl = this.GetComponent<UILabel>();
 	}
 
 	

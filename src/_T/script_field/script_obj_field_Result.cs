@@ -23,7 +23,6 @@ public class script_obj_field_Result : MonoBehaviour
 
 
 
-	private static Dictionary<string, int> gs;
 
 	public void ShowWindow(int a_type, string a_map_name, string a_get_money, string a_str_result)
 	{
@@ -37,9 +36,9 @@ public class script_obj_field_Result : MonoBehaviour
 		
 		
 		// unityads
-		double nowtime = MainSystem.Load_CoolTime("AD_TIME_FIELD");
-		double apptime = nowtime + MainSystem.Load_SettingDB("setting_unityad_cooltime").ToDouble();
-		if( ServerTime.TimeStamp > apptime )
+		double load_ad_time = MainSystem.Load_CoolTime("AD_TIME_FIELD");
+		double next_ad_time = load_ad_time + MainSystem.Load_SettingDB("setting_unityad_cooltime").ToDouble();
+		if( ServerTime.TimeStamp > next_ad_time )
 		{
 			m_btn_AD.SetActive(true);
 			m_btn_AD.transform.FindChild("Label").GetComponent<UILabel>().text = string.Format( MainSystem.Load_StringFromTextDB("txt_field_result_ad"), MainSystem.Load_SettingDB("setting_unityad_reward_value_field") );

@@ -77,16 +77,16 @@ public class script_obj_boss : MonoBehaviour {
                 count++;
             }
         }
-        string[] fruit = new string[count];
+        string[] drop_slots = new string[count];
         int[]    odds  = new int[count];
 
         for(int i = 1; i <= count; i++) {
             string[] item_data = get_Mon_DB["drop" + i].Split('=');
-            fruit[i - 1] = i.ToString();
+            drop_slots[i - 1] = i.ToString();
             odds[i - 1] = item_data[2].ToInt();
         }
 
-        ProbCalc2    pbcl = new ProbCalc2(fruit, odds);
+        ProbCalc2    pbcl = new ProbCalc2(drop_slots, odds);
 
         return get_Mon_DB["drop" + pbcl.GetNext()].Split('=');
     }
@@ -215,7 +215,7 @@ public class script_obj_boss : MonoBehaviour {
             return 1;
         }
 
-        if(Random.Range(00000, 10000) < 1000)
+        if(Random.Range(0, 10000) < 1000)
         {
             dmg *= 2;
         }

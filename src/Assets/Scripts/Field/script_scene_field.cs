@@ -112,14 +112,14 @@ public class script_scene_field : MonoBehaviour {
 	void CreateMonster() {
 		int gen_dis = 300;
 		int span = 300;
-		int m_range = 0;
+		int range = 0;
 		int j = 0;
 		int k = 0;
 		
 		for(int i=0; i<m_Field_DB["mon_count"].ToInt(); i++) {
 			j = i+1;
 			k = i*2;
-			Instantiate(m_obj_Monster, new Vector3(Random.Range(j*span+gen_dis, j*span+gen_dis+m_range), gen_pos_y, 70-k), Quaternion.identity);
+			Instantiate(m_obj_Monster, new Vector3(Random.Range(j*span+gen_dis, j*span+gen_dis+range), gen_pos_y, 70-k), Quaternion.identity);
 		}
 	}//CreateMonster
 	
@@ -193,7 +193,6 @@ public class script_scene_field : MonoBehaviour {
 	}//OnComplete_PlayerMove
 	
 	public void Field_Result(int a_type) { //0-player dead, 1-player win
-		string l_star = string.Empty;
 		string l_msg = null;
 		
 		if(m_Field_Get_Item.Count > 0) {
