@@ -47,43 +47,43 @@ public class script_obj_SelectItem : MonoBehaviour
 
         for (int i = 0; i < m_grid.transform.childCount; i++)
         {
-            GameObject gameObject = m_grid.transform.GetChild(i).gameObject;
+            GameObject obj_slot = m_grid.transform.GetChild(i).gameObject;
             if (i < m_gen_List.Count)
             {
-                Dictionary<string, string> dictionary = MainSystem.Load_ItemDB(m_gen_List[i]["type"], m_gen_List[i]["id"]);
-                if (dictionary["type"] == a_item_type1 || dictionary["type"] == a_item_type2)
+                Dictionary<string, string> item_DB = MainSystem.Load_ItemDB(m_gen_List[i]["type"], m_gen_List[i]["id"]);
+                if (item_DB["type"] == a_item_type1 || item_DB["type"] == a_item_type2)
                 {
-                    gameObject.name = string.Format("mate={0}={1}", dictionary["id"], m_gen_List[i]["count"]);
-                    gameObject.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = MainSystem.Load_IconSprite(m_gen_List[i]["type"], dictionary["type"]);
-                    gameObject.transform.FindChild("Type").GetComponent<UILabel>().text = MainSystem.Load_StringFromTextDB(string.Format("txt_item_{0}", dictionary["type"]));
-                    gameObject.transform.FindChild("Name").GetComponent<UILabel>().text = dictionary["name"];
-                    gameObject.transform.FindChild("Count").GetComponent<UILabel>().text = string.Format("x{0}", m_gen_List[i]["count"]);
-                    UISprite component = gameObject.transform.FindChild("Slot").GetComponent<UISprite>();
-                    UILabel component2 = gameObject.transform.FindChild("Class").GetComponent<UILabel>();
-                    component2.text = string.Format("[{0}]", MainSystem.Load_StringFromTextDB(string.Format("txt_item_class_{0}", dictionary["class"])));
-                    if (dictionary["class"].ToInt() > Memory.Instance.User_Class)
+                    obj_slot.name = string.Format("mate={0}={1}", item_DB["id"], m_gen_List[i]["count"]);
+                    obj_slot.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = MainSystem.Load_IconSprite(m_gen_List[i]["type"], item_DB["type"]);
+                    obj_slot.transform.FindChild("Type").GetComponent<UILabel>().text = MainSystem.Load_StringFromTextDB(string.Format("txt_item_{0}", item_DB["type"]));
+                    obj_slot.transform.FindChild("Name").GetComponent<UILabel>().text = item_DB["name"];
+                    obj_slot.transform.FindChild("Count").GetComponent<UILabel>().text = string.Format("x{0}", m_gen_List[i]["count"]);
+                    UISprite img_slot = obj_slot.transform.FindChild("Slot").GetComponent<UISprite>();
+                    UILabel lbl_class = obj_slot.transform.FindChild("Class").GetComponent<UILabel>();
+                    lbl_class.text = string.Format("[{0}]", MainSystem.Load_StringFromTextDB(string.Format("txt_item_class_{0}", item_DB["class"])));
+                    if (item_DB["class"].ToInt() > Memory.Instance.User_Class)
                     {
-                        gameObject.GetComponent<UIButton>().enabled = false;
-                        component.alpha = 0.5f;
-                        component2.color = MainSystem.ConvertColor(255, 0, 0, 255);
+                        obj_slot.GetComponent<UIButton>().enabled = false;
+                        img_slot.alpha = 0.5f;
+                        lbl_class.color = MainSystem.ConvertColor(255, 0, 0, 255);
                     }
                     else
                     {
-                        gameObject.GetComponent<UIButton>().enabled = true;
-                        component.alpha = 1f;
-                        component2.color = MainSystem.ConvertColor(165, 111, 75, 255);
+                        obj_slot.GetComponent<UIButton>().enabled = true;
+                        img_slot.alpha = 1f;
+                        lbl_class.color = MainSystem.ConvertColor(165, 111, 75, 255);
                     }
 
-                    gameObject.SetActive(true);
+                    obj_slot.SetActive(true);
                 }
                 else
                 {
-                    gameObject.SetActive(false);
+                    obj_slot.SetActive(false);
                 }
             }
             else
             {
-                gameObject.SetActive(false);
+                obj_slot.SetActive(false);
             }
         }
 
@@ -109,69 +109,69 @@ public class script_obj_SelectItem : MonoBehaviour
         m_gen_List = MainSystem.Get_InvenDataToList(a_item_categori);
         for (int i = 0; i < m_grid.transform.childCount; i++)
         {
-            GameObject gameObject = m_grid.transform.GetChild(i).gameObject;
+            GameObject obj_slot = m_grid.transform.GetChild(i).gameObject;
             if (i < m_gen_List.Count)
             {
-                Dictionary<string, string> dictionary = MainSystem.Load_ItemDB(m_gen_List[i]["type"], m_gen_List[i]["id"]);
-                if (dictionary["type"] == a_item_type)
+                Dictionary<string, string> item_DB = MainSystem.Load_ItemDB(m_gen_List[i]["type"], m_gen_List[i]["id"]);
+                if (item_DB["type"] == a_item_type)
                 {
-                    gameObject.name = string.Format("{0}={1}={2}", a_item_categori, dictionary["id"], m_gen_List[i]["count"]);
-                    gameObject.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = MainSystem.Load_IconSprite(m_gen_List[i]["type"], dictionary["type"]);
-                    gameObject.transform.FindChild("Type").GetComponent<UILabel>().text = MainSystem.Load_StringFromTextDB(string.Format("txt_item_{0}", dictionary["type"]));
-                    gameObject.transform.FindChild("Class").GetComponent<UILabel>().text = string.Format("[{0}]", MainSystem.Load_StringFromTextDB(string.Format("txt_item_class_{0}", dictionary["class"])));
-                    gameObject.transform.FindChild("Name").GetComponent<UILabel>().text = dictionary["name"];
-                    gameObject.transform.FindChild("Count").GetComponent<UILabel>().text = string.Format("x{0}", m_gen_List[i]["count"]);
-                    if (dictionary["class"].ToInt() > Memory.Instance.User_Class)
+                    obj_slot.name = string.Format("{0}={1}={2}", a_item_categori, item_DB["id"], m_gen_List[i]["count"]);
+                    obj_slot.transform.FindChild("Icon").GetComponent<UISprite>().spriteName = MainSystem.Load_IconSprite(m_gen_List[i]["type"], item_DB["type"]);
+                    obj_slot.transform.FindChild("Type").GetComponent<UILabel>().text = MainSystem.Load_StringFromTextDB(string.Format("txt_item_{0}", item_DB["type"]));
+                    obj_slot.transform.FindChild("Class").GetComponent<UILabel>().text = string.Format("[{0}]", MainSystem.Load_StringFromTextDB(string.Format("txt_item_class_{0}", item_DB["class"])));
+                    obj_slot.transform.FindChild("Name").GetComponent<UILabel>().text = item_DB["name"];
+                    obj_slot.transform.FindChild("Count").GetComponent<UILabel>().text = string.Format("x{0}", m_gen_List[i]["count"]);
+                    if (item_DB["class"].ToInt() > Memory.Instance.User_Class)
                     {
-                        gameObject.transform.FindChild("Slot").GetComponent<UISprite>().alpha = 0.5f;
+                        obj_slot.transform.FindChild("Slot").GetComponent<UISprite>().alpha = 0.5f;
                     }
                     else
                     {
-                        gameObject.transform.FindChild("Slot").GetComponent<UISprite>().alpha = 1f;
+                        obj_slot.transform.FindChild("Slot").GetComponent<UISprite>().alpha = 1f;
                     }
 
-                    if ((bool)gameObject.transform.FindChild("State"))
+                    if (obj_slot.transform.FindChild("State"))
                     {
-                        string text = string.Empty;
-                        if (dictionary["atk"] != "0")
+                        string state_text = string.Empty;
+                        if (item_DB["atk"] != "0")
                         {
-                            text += string.Format("Atk:{0}  ", dictionary["atk"]);
+                            state_text += string.Format("Atk:{0}  ", item_DB["atk"]);
                         }
 
-                        if (dictionary["def"] != "0")
+                        if (item_DB["def"] != "0")
                         {
-                            text += string.Format("Def:{0}  ", dictionary["def"]);
+                            state_text += string.Format("Def:{0}  ", item_DB["def"]);
                         }
 
-                        int num = 0;
-                        if (dictionary["opt1_text"] != "-")
+                        int option_count = 0;
+                        if (item_DB["opt1_text"] != "-")
                         {
-                            num++;
+                            option_count++;
                         }
 
-                        if (dictionary["opt2_text"] != "-")
+                        if (item_DB["opt2_text"] != "-")
                         {
-                            num++;
+                            option_count++;
                         }
 
-                        if (num > 0)
+                        if (option_count > 0)
                         {
-                            text += string.Format("Option:{0}", num);
+                            state_text += string.Format("Option:{0}", option_count);
                         }
 
-                        gameObject.transform.FindChild("State").GetComponent<UILabel>().text = text;
+                        obj_slot.transform.FindChild("State").GetComponent<UILabel>().text = state_text;
                     }
 
-                    gameObject.SetActive(true);
+                    obj_slot.SetActive(true);
                 }
                 else
                 {
-                    gameObject.SetActive(false);
+                    obj_slot.SetActive(false);
                 }
             }
             else
             {
-                gameObject.SetActive(false);
+                obj_slot.SetActive(false);
             }
         }
 
@@ -181,8 +181,8 @@ public class script_obj_SelectItem : MonoBehaviour
 
     private void ResetListPosition()
     {
-        Transform transform = m_obj_scrollview.transform;
-        transform.localPosition = new Vector3(0f, transform.localPosition.y);
+        Transform scroll_transform = m_obj_scrollview.transform;
+        scroll_transform.localPosition = new Vector3(0f, scroll_transform.localPosition.y);
         m_obj_scrollview.panel.clipOffset = new Vector2(0f, 0f);
         m_obj_scrollview.ResetPosition();
         m_list_scroll_bar.value = 0f;
@@ -211,14 +211,14 @@ public class script_obj_SelectItem : MonoBehaviour
     public void OnClick_SelectItem(string a_item)
     {
         CloseWindow();
-        string[] array = a_item.Split('=');
-        Dictionary<string, string> dictionary = MainSystem.Load_ItemDB(array[0], array[1]);
-        if ((bool)m_target.GetComponent<script_obj_recipe_slot>())
+        string[] item_parts = a_item.Split('=');
+        Dictionary<string, string> item_DB = MainSystem.Load_ItemDB(item_parts[0], item_parts[1]);
+        if (m_target.GetComponent<script_obj_recipe_slot>())
         {
-            m_target.GetComponent<script_obj_recipe_slot>().m_lbl_mate_main_name.text = string.Format("{0} (x{1})", dictionary["name"], array[2]);
+            m_target.GetComponent<script_obj_recipe_slot>().m_lbl_mate_main_name.text = string.Format("{0} (x{1})", item_DB["name"], item_parts[2]);
         }
 
-        m_target.SendMessage(m_send_msg, dictionary, SendMessageOptions.DontRequireReceiver);
+        m_target.SendMessage(m_send_msg, item_DB, SendMessageOptions.DontRequireReceiver);
     }
 
     private void Update()
