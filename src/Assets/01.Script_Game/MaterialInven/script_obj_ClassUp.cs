@@ -35,7 +35,7 @@ public class script_obj_ClassUp : MonoBehaviour
 	private bool m_show_list = false;
 	private bool m_test_pass = false;
 
-	private Dictionary<string, string> get_recipe_DB = new Dictionary<string, string>();
+	private Dictionary<string, string> class_up_DB = new Dictionary<string, string>();
 	private string[] get_select_recipe = new string[2];
 
 	private bool m_play_timer = false;
@@ -90,15 +90,15 @@ public class script_obj_ClassUp : MonoBehaviour
 		);
 
 		//DB읽기
-		get_recipe_DB = OwlDataAssetManager.Instance.FindData("db_class_up", "id", Memory.Instance.User_Class.ToString())[0];
+		class_up_DB = OwlDataAssetManager.Instance.FindData("db_class_up", "id", Memory.Instance.User_Class.ToString())[0];
 
 		for(int i=0;i<5;i++)
 		{
-			int temp = i+1;
-			if(get_recipe_DB["b"+temp] != "-")
+			int bosang_no = i+1;
+			if(class_up_DB["b"+bosang_no] != "-")
 			{
 				m_obj_BosangPrev.transform.GetChild (i).gameObject.SetActive(true);
-				string[] bosang = get_recipe_DB["b"+temp].Split('=');
+				string[] bosang = class_up_DB["b"+bosang_no].Split('=');
 				if(bosang[0]=="star" || bosang[0]=="coin" || bosang[0]=="ap")
 				{
 					m_obj_BosangPrev.transform.GetChild (i).transform.FindChild("Name").GetComponent<UILabel>().text = bosang[1];
@@ -216,7 +216,7 @@ public class script_obj_ClassUp : MonoBehaviour
 			List<string> recipe = new List<string>();
 			for(int i=1;i<=5;i++)
 			{
-				if(get_recipe_DB["r"+i] != "-") recipe.Add(get_recipe_DB["r"+i]);
+				if(class_up_DB["r"+i] != "-") recipe.Add(class_up_DB["r"+i]);
 			}
 
 			//랜덤으로 RecipeID 가져오기
@@ -236,7 +236,7 @@ public class script_obj_ClassUp : MonoBehaviour
 			//텍스트 표시
 			get_select_recipe = recipe[id].Split('=');
 			string recipe_name = MainSystem.Load_StringFromTextDB("txt_"+get_select_recipe[0]+"_"+get_select_recipe[1]);
-			m_lbl_npc_talk.AnimationString(string.Format(MainSystem.Load_StringFromTextDB("txt_class_up_theme"),recipe_name,get_recipe_DB["point"]));
+			m_lbl_npc_talk.AnimationString(string.Format(MainSystem.Load_StringFromTextDB("txt_class_up_theme"),recipe_name,class_up_DB["point"]));
 			m_obj_try_button.SetActive(true);
 			m_lbl_recipe_Title.text = MainSystem.Load_StringFromTextDB("txt_class_up_title");
 		}
@@ -343,14 +343,14 @@ public class script_obj_ClassUp : MonoBehaviour
 		Dictionary<int,Dictionary<string,string>> get_recipe_db = OwlDataAssetManager.Instance.FindData("db_recipe", get_select_recipe[0], get_select_recipe[1]);
 		for(int i=0;i<m_recipe_grid.transform.childCount;i++)
 		{
-			script_obj_recipe_slot temp = m_recipe_grid.transform.GetChild (i).GetComponent<script_obj_recipe_slot>();
+			script_obj_recipe_slot recipe_slot = m_recipe_grid.transform.GetChild (i).GetComponent<script_obj_recipe_slot>();
 			if(i < get_recipe_db.Count)
 			{
-				temp.ShowRecipeInfo(get_recipe_db[i]);
+				recipe_slot.ShowRecipeInfo(get_recipe_db[i]);
 			}
 			else
 			{
-				temp.gameObject.SetActive(false);
+				recipe_slot.gameObject.SetActive(false);
 			}
 		}
 
@@ -397,16 +397,16 @@ public class script_obj_ClassUp : MonoBehaviour
 	public void ShowTestResult(Dictionary<string, string> a_result_data)
 	{
 		script_system_Sound.PlaySE_ID(3);
-		m_TestReward_NPC.spriteName = get_recipe_DB["chara_img"];
-		m_TestReward_Name.text = get_recipe_DB["chara_name"];
+		m_TestReward_NPC.spriteName = class_up_DB["chara_img"];
+		m_TestReward_Name.text = class_up_DB["chara_name"];
 
 		//불합격하였음.
-		if((get_recipe_DB["point"].ToInt() > a_result_data["cook_point"].ToInt()))
+		if((class_up_DB["point"].ToInt() > a_result_data["cook_point"].ToInt()))
 		{
 			m_test_pass = false;
 			script_system_Sound.PlaySE_ID(5);
 			m_TestReward_Title.text = MainSystem.Load_StringFromTextDB("txt_class_up_failed");
-			m_TestReward_MSG.AnimationString(get_recipe_DB["msg_fail"].Replace("/n",System.Environment.NewLine));
+			m_TestReward_MSG.AnimationString(class_up_DB["msg_fail"].Replace("/n",System.Environment.NewLine));
 
 			m_TestReward_Grid_Bosang.gameObject.SetActive(false);
 		}
@@ -415,14 +415,14 @@ public class script_obj_ClassUp : MonoBehaviour
 			m_test_pass = true;
 			script_system_Sound.PlaySE_ID(4);
 			m_TestReward_Title.text = MainSystem.Load_StringFromTextDB("txt_class_up_pass");
-			m_TestReward_MSG.AnimationString(get_recipe_DB["msg"].Replace("/n",System.Environment.NewLine));
+			m_TestReward_MSG.AnimationString(class_up_DB["msg"].Replace("/n",System.Environment.NewLine));
 
 			for(int i=0;i<5;i++)
 			{
-				int temp = i+1;
-				if(get_recipe_DB["b"+temp] != "-")
+				int bosang_no = i+1;
+				if(class_up_DB["b"+bosang_no] != "-")
 				{
-					string[] bosang = get_recipe_DB["b"+temp].Split('=');
+					string[] bosang = class_up_DB["b"+bosang_no].Split('=');
 					if(bosang[0]=="star")
 					{
 						m_TestReward_Grid_Bosang.transform.GetChild (i).transform.FindChild("Name").GetComponent<UILabel>().text = bosang[1];
@@ -462,12 +462,12 @@ public class script_obj_ClassUp : MonoBehaviour
 
 
 			//구글 도전과제 클리어
-			PlayGameServices.unlockAchievement(get_recipe_DB["achievement_id"], true);
+			PlayGameServices.unlockAchievement(class_up_DB["achievement_id"], true);
 			IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.firstTimeExperience("ClassTestPass_" + Memory.Instance.User_Class);
 			IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.retention("ClassTestPass_" + Memory.Instance.User_Class);
 
 			// 유저 등급 올라가도록
-			Memory.Instance.User_Class = get_recipe_DB["id"].ToInt()+1;
+			Memory.Instance.User_Class = class_up_DB["id"].ToInt()+1;
 			MainSystem.Save_UserDataToLocal();
 			MainSystem.Save_UserInvenToLocal();
 			MainSystem.SetMaxAP();
