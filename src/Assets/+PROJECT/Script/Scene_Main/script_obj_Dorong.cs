@@ -81,8 +81,7 @@ public class script_obj_Dorong : MonoBehaviour {
 				ShowBlock(true);
 				m_chartboost.ShowRewardAds();
 			}else if(curAds == "adcolony"){
-				var adStatus = AdColonyManager.GetInstance.ShowAdColony(0);
-				if(adStatus == false) {
+				if(AdColonyManager.GetInstance.ShowAdColony(0) == false) {
 					SceneControl.ShowAlert(
 						"txt_dorong_alert",
 						"txt_system_ok"

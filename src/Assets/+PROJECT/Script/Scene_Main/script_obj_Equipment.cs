@@ -199,11 +199,11 @@ public class script_obj_Equipment : MonoBehaviour {
 			obj_none_equip.SetActive(true);
 		}else{
 			obj_none_equip.SetActive(false);
-			UIGrid iconSlot = a_slot.transform.FindChild("State").GetComponent<UIGrid>();
-			UILabel lbl_atk = iconSlot.transform.FindChild("lbl_atk").GetComponent<UILabel>();
-			UILabel lbl_def = iconSlot.transform.FindChild("lbl_def").GetComponent<UILabel>();
-			UILabel lbl_opt1 = iconSlot.transform.FindChild("lbl_opt1").GetComponent<UILabel>();
-			UILabel lbl_opt2 = iconSlot.transform.FindChild("lbl_opt2").GetComponent<UILabel>();
+			UIGrid stateGrid = a_slot.transform.FindChild("State").GetComponent<UIGrid>();
+			UILabel lbl_atk = stateGrid.transform.FindChild("lbl_atk").GetComponent<UILabel>();
+			UILabel lbl_def = stateGrid.transform.FindChild("lbl_def").GetComponent<UILabel>();
+			UILabel lbl_opt1 = stateGrid.transform.FindChild("lbl_opt1").GetComponent<UILabel>();
+			UILabel lbl_opt2 = stateGrid.transform.FindChild("lbl_opt2").GetComponent<UILabel>();
 			UILabel lbl_class = a_slot.transform.FindChild("Class").GetComponent<UILabel>();
 			UILabel lbl_Name = a_slot.transform.FindChild("Name").GetComponent<UILabel>();
 			UISprite Img_icon = a_slot.transform.FindChild("Icon").GetComponent<UISprite>();
@@ -214,7 +214,7 @@ public class script_obj_Equipment : MonoBehaviour {
 			Img_icon.spriteName = MainSystem.Load_ImageItemSprite(a_cate,equip_DB["type"],equip_DB["img"] );
 
 			MainSystem.ShowEquipItemOptions( lbl_atk, lbl_def, lbl_opt1, lbl_opt2, equip_DB);
-			iconSlot.repositionNow = true ;
+			stateGrid.repositionNow = true ;
 		}
 	}
 	//인벤 업데이트 =====================================================
@@ -243,8 +243,7 @@ public class script_obj_Equipment : MonoBehaviour {
 			m_lbl_bag_btn.text = string.Format(
 				MainSystem.Load_StringFromTextDB("txt_inven_btn_sizeup"), bagsize_distance);
 		}
-		List<Dictionary<string,string>> equipInvenList = new List<Dictionary<string,string>>() ;
-		equipInvenList = MainSystem.Get_InvenEquipDataToList(a_type,a_cate);
+		List<Dictionary<string,string>> equipInvenList = MainSystem.Get_InvenEquipDataToList(a_type,a_cate);
 
 		for(int i=0 ; i< m_obj_item_list.transform.childCount ;i++){
 			
@@ -273,11 +272,11 @@ public class script_obj_Equipment : MonoBehaviour {
 
 		a_slot.name = a_save_key;
 		
-		UIGrid iconSlot = a_slot.transform.FindChild("State").GetComponent<UIGrid>();
-		UILabel lbl_atk = iconSlot.transform.FindChild("lbl_atk").GetComponent<UILabel>();
-		UILabel lbl_def = iconSlot.transform.FindChild("lbl_def").GetComponent<UILabel>();
-		UILabel lbl_opt1 = iconSlot.transform.FindChild("lbl_opt1").GetComponent<UILabel>();
-		UILabel lbl_opt2 = iconSlot.transform.FindChild("lbl_opt2").GetComponent<UILabel>();
+		UIGrid stateGrid = a_slot.transform.FindChild("State").GetComponent<UIGrid>();
+		UILabel lbl_atk = stateGrid.transform.FindChild("lbl_atk").GetComponent<UILabel>();
+		UILabel lbl_def = stateGrid.transform.FindChild("lbl_def").GetComponent<UILabel>();
+		UILabel lbl_opt1 = stateGrid.transform.FindChild("lbl_opt1").GetComponent<UILabel>();
+		UILabel lbl_opt2 = stateGrid.transform.FindChild("lbl_opt2").GetComponent<UILabel>();
 		
 		UILabel lbl_class = a_slot.transform.FindChild("Class").GetComponent<UILabel>();
 		UILabel lbl_Name = a_slot.transform.FindChild("Name").GetComponent<UILabel>();
@@ -294,7 +293,7 @@ public class script_obj_Equipment : MonoBehaviour {
 
 
 		MainSystem.ShowEquipItemOptions( lbl_atk, lbl_def, lbl_opt1, lbl_opt2, equip_DB);
-		iconSlot.repositionNow = true ;
+		stateGrid.repositionNow = true ;
 
 		bool checkEquip = MainSystem.Check_ItemEquip(a_save_key);
 

@@ -54,7 +54,7 @@ public class script_obj_ItemInfo : MonoBehaviour {
 
 		m_lbl_sell_price.text = string.Format (MainSystem.Load_StringFromTextDB ("txt_item_info_sell_price"), m_set_sell_price);
 
-		m_slider_space = 1f / (float)m_item_have_count;
+		m_slider_space = 1f / m_item_have_count;
 		m_obj_sell_slider.numberOfSteps = m_item_have_count + 1;
 		m_obj_sell_slider.value = 0f;
 
@@ -91,20 +91,19 @@ public class script_obj_ItemInfo : MonoBehaviour {
 		transform.localScale = new Vector3 (1, 1, 1);
 
 		m_equip_item_key = a_equip_item_key;
-		var item_data = MainSystem.Load_EquipItemDB (m_equip_item_key);
-		m_item_DB = item_data;
+		m_item_DB = MainSystem.Load_EquipItemDB (m_equip_item_key);
 
 		m_item_have_count = 1;
 		m_item_price = Mathf.FloorToInt (m_item_DB ["price"].ToSingle () / 5);
 		if (m_item_price < 1) m_item_price = 1;
 
-		m_lbl_name.text = string.Format ("[{0}] {1}", MainSystem.Load_StringFromTextDB (string.Format ("txt_item_class_{0}", item_data ["class"])), item_data ["name"]);
-		m_lbl_class.text = MainSystem.Load_StringFromTextDB (string.Format ("txt_item_{0}", item_data ["type"]));
+		m_lbl_name.text = string.Format ("[{0}] {1}", MainSystem.Load_StringFromTextDB (string.Format ("txt_item_class_{0}", m_item_DB ["class"])), m_item_DB ["name"]);
+		m_lbl_class.text = MainSystem.Load_StringFromTextDB (string.Format ("txt_item_{0}", m_item_DB ["type"]));
 		m_lbl_have_count.text = string.Format ("x{0}", m_item_have_count);
 
 		m_lbl_sell_price.text = string.Format (MainSystem.Load_StringFromTextDB ("txt_item_info_sell_price"), m_set_sell_price);
 
-		m_slider_space = 1f / (float)m_item_have_count;
+		m_slider_space = 1f / m_item_have_count;
 		m_obj_sell_slider.numberOfSteps = m_item_have_count + 1;
 		m_obj_sell_slider.value = 0f;
 
