@@ -108,7 +108,7 @@ public class script_obj_ShopMart_Item : MonoBehaviour {
 
 					//指定物件
 					UISprite	objSlotFrame = l_obj_content.transform.FindChild("Slot").GetComponent<UISprite>();
-					UILabel		objItemType = l_obj_content.transform.FindChild("Class").GetComponent<UILabel>();
+					UILabel		objItemClass = l_obj_content.transform.FindChild("Class").GetComponent<UILabel>();
 					UILabel		objItemName = l_obj_content.transform.FindChild("Name").GetComponent<UILabel>();
 					UISprite	objItemIcon = l_obj_content.transform.FindChild("Icon").GetComponent<UISprite>();
 					UISprite	objState = l_obj_content.transform.FindChild("State").GetComponent<UISprite>();
@@ -121,7 +121,7 @@ public class script_obj_ShopMart_Item : MonoBehaviour {
 
 
 					//Set Item Text
-					objItemType.text = string.Format("[{0}]" , MainSystem.Load_StringFromTextDB("txt_item_class_"+l_item_DB["class"]));
+					objItemClass.text = string.Format("[{0}]" , MainSystem.Load_StringFromTextDB("txt_item_class_"+l_item_DB["class"]));
 					objItemName.text = string.Format(MainSystem.Load_StringFromTextDB("txt_shop_item_name") , l_item_DB["name"] , m_gen_List[i]["item_count"]);
 					objItemIcon.spriteName = l_item_DB["icon"];
 

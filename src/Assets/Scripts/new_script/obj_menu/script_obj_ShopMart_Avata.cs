@@ -62,13 +62,13 @@ public class script_obj_ShopMart_Avata : MonoBehaviour
 	}
 	string StringCondition(string a_condi,bool a_show_count = false)
 	{
-		string[] tempstring = a_condi.Split('=');
+		string[] condi_parts = a_condi.Split('=');
 		if(!a_show_count)
 		{
-		return string.Format(MainSystem.Load_StringFromTextDB(string.Format("txt_shop_condi_{0}",tempstring[0])),tempstring[1]);
+		return string.Format(MainSystem.Load_StringFromTextDB(string.Format("txt_shop_condi_{0}",condi_parts[0])),condi_parts[1]);
 		}
 		string recode_count = null;
-		switch(tempstring[0])
+		switch(condi_parts[0])
 		{
 			case "login":recode_count = Memory.Instance.Record_Login_Count.ToString();break;
 			case "point":recode_count = MainSystem.Load_HighScore(0);break;
@@ -80,9 +80,9 @@ public class script_obj_ShopMart_Avata : MonoBehaviour
 			case "lv":recode_count = Memory.Instance.User_Lv.ToString();break;
 			case "backup":recode_count = Memory.Instance.Record_Backup_Count.ToString();break;
 			}
-		string return_text = string.Format(MainSystem.Load_StringFromTextDB(string.Format("txt_shop_condi_{0}",tempstring[0])),tempstring[1]);
+		string return_text = string.Format(MainSystem.Load_StringFromTextDB(string.Format("txt_shop_condi_{0}",condi_parts[0])),condi_parts[1]);
 		return_text += System.Environment.NewLine;
-		return_text += string.Format("({0}/{1})",recode_count,tempstring[1]);
+		return_text += string.Format("({0}/{1})",recode_count,condi_parts[1]);
 		return return_text;
 	}
 	public void Update_List()
