@@ -110,12 +110,12 @@ public class script_obj_Menu_Top : MonoBehaviour
 	}
 	public static void SetPushTime() {
 		if (rest_sec > 0 && !Load.LoadBool("PushSettingDisable")) {
-			int i_apMax = Memory.Instance.User_AP_MAX - Memory.Instance.User_AP;
-			i_apMax--;
-			if (i_apMax < 1) {
-				i_apMax = 0;
+			int rest_ap = Memory.Instance.User_AP_MAX - Memory.Instance.User_AP;
+			rest_ap--;
+			if (rest_ap < 1) {
+				rest_ap = 0;
 			}
-			int showTime = i_apMax * (int)Memory.Instance.User_AP_ChargeTime;
+			int showTime = rest_ap * (int)Memory.Instance.User_AP_ChargeTime;
 			showTime += (int)rest_sec;
 			IgaworksUnityPluginAOS.LiveOps.setNormalClientPushEvent(showTime, MainSystem.Load_StringFromTextDB("txt_push_complete_ap"),
 			                                                       1, false);

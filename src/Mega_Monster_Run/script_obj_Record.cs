@@ -53,9 +53,9 @@ public class script_obj_Record : MonoBehaviour {
 		m_lbl_price.text = price_value.ToString();
 		m_lbl_player_name.text = Memory.Instance.User_Name;
 		
-		string[] t_string = Memory.Instance.Record_First_Login.Split('/');
+		string[] login_date = Memory.Instance.Record_First_Login.Split('/');
 		m_lbl_login_time.text = string.Format(MainSystem.Load_StringFromTextDB("txt_record_first_time"),
-		                                      t_string[0], t_string[1], t_string[2]);
+		                                      login_date[0], login_date[1], login_date[2]);
 		
 		m_lbl_login_count.text = string.Format(MainSystem.Load_StringFromTextDB("txt_record_login_count"),
 		                                       Memory.Instance.Record_Login_Count);
@@ -133,8 +133,8 @@ public class script_obj_Record : MonoBehaviour {
 			return;
 		}
 		
-		string msgg = string.Format(MainSystem.Load_StringFromTextDB("txt_change_name_confirm"), set_name);
-		SceneControl.ShowConfirmCoastString(msgg, "txt_system_ok", "txt_system_cancel", this.gameObject, "Confirm_ChangeName", "Cancel_ChangeName", price_type, price_value.ToString());
+		string msg = string.Format(MainSystem.Load_StringFromTextDB("txt_change_name_confirm"), set_name);
+		SceneControl.ShowConfirmCoastString(msg, "txt_system_ok", "txt_system_cancel", this.gameObject, "Confirm_ChangeName", "Cancel_ChangeName", price_type, price_value.ToString());
 	}
 	
 	void Cancel_ChangeName() {

@@ -41,7 +41,7 @@ public class script_npc_talk : MonoBehaviour
 	
 	private UICamera m_main_uicamera;
 	
-	private int set_bgm_index;
+	private int set_bgm_chanel;
 	
 	public void ShowNpcTalk( string a_key, GameObject a_target, string a_method_name  )
 	{
@@ -96,9 +96,9 @@ public class script_npc_talk : MonoBehaviour
 	{
 		for( int i = 0; i < 4; i++ )
 		{
-			Vector3 sex_pos = m_npc_sprite[i].transform.localPosition;
-			sex_pos.y = m_set_npc_pos;
-			m_npc_sprite[i].transform.localPosition = sex_pos;
+			Vector3 set_pos = m_npc_sprite[i].transform.localPosition;
+			set_pos.y = m_set_npc_pos;
+			m_npc_sprite[i].transform.localPosition = set_pos;
 		}
 		
 		ShowLine();
@@ -159,7 +159,7 @@ public class script_npc_talk : MonoBehaviour
 		
 		if( m_get_DB[m_now_page]["bgm"] == "stop" )
 		{
-			if( set_bgm_index > 0 )
+			if( set_bgm_chanel > 0 )
 			{
 				script_system_Sound.StopBGM_Sub();
 				script_system_Sound.PlayBGM_ResumeMain();
@@ -168,12 +168,12 @@ public class script_npc_talk : MonoBehaviour
 		else if( m_get_DB[m_now_page]["bgm"] != "-" )
 		{
 			script_system_Sound.SetVolume( Memory.Instance.MainBGM_Chanel, 0.001f, 1f );
-			if( set_bgm_index > 0 )
+			if( set_bgm_chanel > 0 )
 			{
 				script_system_Sound.StopBGM_Sub();
 			}
 			
-			set_bgm_index = script_system_Sound.PlayBGM_Sub( m_get_DB[m_now_page]["bgm"].ToInt() );
+			set_bgm_chanel = script_system_Sound.PlayBGM_Sub( m_get_DB[m_now_page]["bgm"].ToInt() );
 		}
 		
 		if( m_get_DB[m_now_page]["se"] != "-" )
@@ -328,9 +328,9 @@ public class script_npc_talk : MonoBehaviour
 	
 	private void EndLine()
 	{
-		if( set_bgm_index > 0 )
+		if( set_bgm_chanel > 0 )
 		{
-			script_system_Sound.StopBGM_Sub( set_bgm_index );
+			script_system_Sound.StopBGM_Sub( set_bgm_chanel );
 			script_system_Sound.PlayBGM_ResumeMain();
 		}
 		

@@ -50,13 +50,13 @@ public class script_obj_DailyEvent : MonoBehaviour {
 		m_obj_block.SetActive(true);
 
 		//data설정
-		Dictionary<int, Dictionary<string, string>> player_AP = OwlDataAssetManager.Instance.FindData("db_daily_event", "get", "1");
+		Dictionary<int, Dictionary<string, string>> daily_rewards = OwlDataAssetManager.Instance.FindData("db_daily_event", "get", "1");
 		for(int i=0;i<m_obj_grid.childCount;i++)
 		{
 			m_obj_grid.GetChild (i).name = i.ToString();
-			m_obj_grid.GetChild (i).FindChild ("day").GetComponent<UILabel> ().text = string.Format(MainSystem.Load_StringFromTextDB("txt_system_daily_day"),player_AP [i] ["id"]);
-			m_obj_grid.GetChild (i).FindChild ("Count").GetComponent<UILabel> ().text = player_AP [i] ["count"];
-			m_obj_grid.GetChild (i).FindChild ("Icon").GetComponent<UISprite> ().spriteName = "ui_icon_"+player_AP [i] ["type"] ;
+			m_obj_grid.GetChild (i).FindChild ("day").GetComponent<UILabel> ().text = string.Format(MainSystem.Load_StringFromTextDB("txt_system_daily_day"),daily_rewards [i] ["id"]);
+			m_obj_grid.GetChild (i).FindChild ("Count").GetComponent<UILabel> ().text = daily_rewards [i] ["count"];
+			m_obj_grid.GetChild (i).FindChild ("Icon").GetComponent<UISprite> ().spriteName = "ui_icon_"+daily_rewards [i] ["type"] ;
 
 			//스케일 다 없애고
 			m_obj_grid.GetChild (i).FindChild ("check").transform.localScale = new Vector3(0,0,0);
@@ -78,14 +78,14 @@ public class script_obj_DailyEvent : MonoBehaviour {
 		}
 
 		//보상 지급
-		switch(player_AP [set_count] ["type"])
+		switch(daily_rewards [set_count] ["type"])
 		{
 		case "coin":
-			Memory.Instance.User_Money += player_AP [set_count] ["count"].ToInt();	break;
+			Memory.Instance.User_Money += daily_rewards [set_count] ["count"].ToInt();	break;
 		case "star":
-			Memory.Instance.User_Star += player_AP [set_count] ["count"].ToInt();	break;
+			Memory.Instance.User_Star += daily_rewards [set_count] ["count"].ToInt();	break;
 		case "ap":
-			Memory.Instance.User_AP_Bonus += player_AP [set_count] ["count"].ToInt();	break;
+			Memory.Instance.User_AP_Bonus += daily_rewards [set_count] ["count"].ToInt();	break;
 		}
 		MainSystem.Save_UserDataToLocal();
 		script_obj_Menu_Top.ViewMenuTop_Info();
