@@ -74,7 +74,7 @@ public class script_obj_RegistPlayer : MonoBehaviour {
 
         System.DateTime l_nowDateTime;
         l_nowDateTime = ServerTime.m_DateTime;
-        Memory.Instance.Record_First_Login = string.Format("{0}/{1:D2}/{2:D2}", l_nowDateTime.Year, l_nowDateTime.Month, l_nowDateTime.Day ).ToString();
+        Memory.Instance.Record_First_Login = string.Format("{0}/{1:D2}/{2:D2}", l_nowDateTime.Year, l_nowDateTime.Month, l_nowDateTime.Day );
         Memory.Instance.Record_Best_DMG_Monster = MainSystem.Load_StringFromTextDB("txt_system_none");
         MainSystem.SaveRecord(null);
 

@@ -16,9 +16,7 @@ public class script_obj_review : MonoBehaviour {
 
     public void OnClick_GoReview()
     {
-        string l_review;
-        l_review = MainSystem.Load_SettingDB("setting_url_review_aos");
-        Application.OpenURL(l_review);
+        Application.OpenURL(MainSystem.Load_SettingDB("setting_url_review_aos"));
 
         SaveReviewState();
         return;

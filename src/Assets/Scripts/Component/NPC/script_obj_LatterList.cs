@@ -80,17 +80,16 @@ public class script_obj_LatterList : MonoBehaviour {
 	}
 
 	void Update_List (GameObject list_slot, int real_index) {
-		int real_num = real_index;
-		list_slot.name = m_gen_List [real_num] ["id"];
+		list_slot.name = m_gen_List [real_index] ["id"];
 		GameObject obj_Slot = list_slot.transform.FindChild ("Slot").gameObject;
 
 		if (Memory.Instance.Dev_Cheat) {
-			list_slot.transform.FindChild ("Name").GetComponent<UILabel> ().text = m_gen_List [real_num] ["name"];
+			list_slot.transform.FindChild ("Name").GetComponent<UILabel> ().text = m_gen_List [real_index] ["name"];
 			obj_Slot.GetComponent<UISprite> ().spriteName = "ui2_slot_post_0";
 			obj_Slot.GetComponent<UIButton> ().enabled = true;
 		} else {
-			if (MainSystem.Load_InvenItem_Count ("latter", m_gen_List [real_num] ["id"]) > 0) {
-				list_slot.transform.FindChild ("Name").GetComponent<UILabel> ().text = m_gen_List [real_num] ["name"];
+			if (MainSystem.Load_InvenItem_Count ("latter", m_gen_List [real_index] ["id"]) > 0) {
+				list_slot.transform.FindChild ("Name").GetComponent<UILabel> ().text = m_gen_List [real_index] ["name"];
 				obj_Slot.GetComponent<UISprite> ().spriteName = "ui2_slot_post_0";
 				obj_Slot.GetComponent<UIButton> ().enabled = true;
 			} else {
