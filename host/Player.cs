@@ -122,7 +122,7 @@ public class Player
 				string[] s = a_line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 				if (s.Length < 3) return "set <object> <value>\n";
 				GameObject go = Find(s[1]);
-				if (go == null) return "no " + (s.Length > 1 ? s[1] : "object") + " on the screen\n";
+				if (go == null) return "no " + s[1] + " on the screen\n";
 				if (go.GetComponents<Component>().OfType<UIInput>().FirstOrDefault() is UIInput input) input.value = s[2];
 				else if (go.GetComponents<Component>().OfType<UISlider>().FirstOrDefault() is UISlider slider) slider.value = float.Parse(s[2]);
 				else if (go.GetComponents<Component>().OfType<UIToggle>().FirstOrDefault() is UIToggle toggle) toggle.value = s[2] == "on" || s[2] == "true" || s[2] == "1";

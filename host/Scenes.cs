@@ -35,9 +35,9 @@ public static partial class Scenes
 	// A window prefab, laid out once by the area it belongs to.
 	static GameObject Win(string a_name, Type a_script)
 	{
-		bool made = !Made(a_name);
+		bool isNew = !Made(a_name);
 		GameObject win = Prefab(a_name, a_script);
-		if (made) Areas(a_name, win);
+		if (isNew) Areas(a_name, win);
 		return win;
 	}
 

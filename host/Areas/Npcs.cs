@@ -97,7 +97,7 @@ public static partial class Scenes
 		classup.m_obj_Panel_SelectMate = select;
 		select.gameObject.SetActive(false);
 
-		GameObject result = (GameObject)UnityEngine.Object.Instantiate(Win("Panel_CookResult", typeof(script_obj_cook_result)), a_win.transform);
+		GameObject result = UnityEngine.Object.Instantiate(Win("Panel_CookResult", typeof(script_obj_cook_result)), a_win.transform);
 		result.name = "m_obj_Panel_CookResult";
 		result.SetActive(false);
 		classup.m_obj_Panel_CookResult = result.GetComponent<script_obj_cook_result>();

@@ -137,7 +137,7 @@ namespace UnityEngine
 			return bundle;
 		}
 
-		KeyValuePair<string, byte[]>? File1(string name)
+		KeyValuePair<string, byte[]>? Entry(string name)
 		{
 			foreach (KeyValuePair<string, byte[]> f in m_files)
 				if (string.Equals(f.Key, name, StringComparison.OrdinalIgnoreCase) || string.Equals(Path.GetFileName(f.Key), name, StringComparison.OrdinalIgnoreCase)
@@ -146,13 +146,13 @@ namespace UnityEngine
 		}
 
 		public Object mainAsset { get { return null; } }
-		public bool Contains(string name) { return File1(name).HasValue; }
+		public bool Contains(string name) { return Entry(name).HasValue; }
 		public string[] GetAllAssetNames() { return m_files.ConvertAll(f => f.Key.ToLowerInvariant()).ToArray(); }
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 		public Object LoadAsset(string name, Type type)
 		{
-			KeyValuePair<string, byte[]>? f = File1(name);
+			KeyValuePair<string, byte[]>? f = Entry(name);
 			return f.HasValue ? TextAsset.FromFile(Path.GetFileNameWithoutExtension(f.Value.Key), Path.GetExtension(f.Value.Key), f.Value.Value, type) : null;
 		}
 		public Object Load(string name) { return LoadAsset(name); }

@@ -1,4 +1,4 @@
-// The rules under every job: the encrypted save and its load, the tables' look-ups, the weighted pick.
+// The rules under every area: the encrypted save and its load, the tables' look-ups, the weighted pick.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
