@@ -864,9 +864,9 @@ public static class MainSystem
 	public static Dictionary<string, string> Load_EquipItemDB(string a_save_key)
 	{
 		string [] split_arr = Memory.Instance.User_InvenEquipment[a_save_key].Split('_');
-		string a_categori = split_arr[0];
-		string a_id = split_arr[1];
-		Dictionary<string, string> rsp = Load_ItemDB(a_categori, a_id);
+		string categori = split_arr[0];
+		string id = split_arr[1];
+		Dictionary<string, string> rsp = Load_ItemDB(categori, id);
 		rsp["plus_atk"] = split_arr[2];
 		rsp["plus_def"] = split_arr[3];
 		rsp["plus_opt1"] = split_arr[4];

@@ -139,8 +139,8 @@ public class script_obj_Option : MonoBehaviour
             return;
         }
 
-        string a_format = string.Format(MainSystem.Load_StringFromTextDB("txt_option_save_warning"), MainSystem.Load_SettingDB("setting_data_backup_limit"));
-        SceneControl.ShowConfirmString(a_format, "txt_system_ok", "txt_system_cancel", base.gameObject, "CompleteSaveCloudData", "Cancel_Backup");
+        string warningText = string.Format(MainSystem.Load_StringFromTextDB("txt_option_save_warning"), MainSystem.Load_SettingDB("setting_data_backup_limit"));
+        SceneControl.ShowConfirmString(warningText, "txt_system_ok", "txt_system_cancel", base.gameObject, "CompleteSaveCloudData", "Cancel_Backup");
     }
 
     private void Cancel_Backup()
@@ -186,9 +186,9 @@ public class script_obj_Option : MonoBehaviour
         {
             string mailAddress = MainSystem.Load_SettingDB("setting_cs_mail");
             string subject = MyEscapeURL(MainSystem.Load_StringFromTextDB("txt_option_cs_mail_subtitle"));
-            string a_text = string.Format("{0}], [ver {1}", MainSystem.ShowPID(Memory.Instance.User_PID), Memory.Instance.AppVersion);
-            string a_format = string.Format(MainSystem.Load_StringFromTextDB("txt_option_cs_mail_text"), a_text);
-            string body = MyEscapeURL(a_format);
+            string playerInfo = string.Format("{0}], [ver {1}", MainSystem.ShowPID(Memory.Instance.User_PID), Memory.Instance.AppVersion);
+            string mailText = string.Format(MainSystem.Load_StringFromTextDB("txt_option_cs_mail_text"), playerInfo);
+            string body = MyEscapeURL(mailText);
             if (FindObjectOfType<LogManager>())
             {
                 LogManager logHandler = FindObjectOfType<LogManager>();

@@ -29,8 +29,8 @@ public class script_obj_SNS : MonoBehaviour
     {
         m_obj_avata.ShowAvataImage();
         _getTwitter = GameObject.Find("TwitterManager").GetComponent<TwitterManager>();
-        string a_str = string.Format(MainSystem.Load_StringFromTextDB("txt_sns_post_name"), MainSystem.Load_StringFromTextDB(string.Format("txt_player_class_{0}", Memory.Instance.User_Class)), Memory.Instance.User_Name, a_cook_point, a_cook_name);
-        m_lbl_cookname.text = Korean.ReplaceJosa(a_str);
+        string postName = string.Format(MainSystem.Load_StringFromTextDB("txt_sns_post_name"), MainSystem.Load_StringFromTextDB(string.Format("txt_player_class_{0}", Memory.Instance.User_Class)), Memory.Instance.User_Name, a_cook_point, a_cook_name);
+        m_lbl_cookname.text = Korean.ReplaceJosa(postName);
         m_lbl_cookgrade.text = string.Format("{0}!", MainSystem.Load_StringFromTextDB(string.Format("txt_cook_result_grade{0}", a_grade)));
         m_obj_cook_icon.spriteName = a_cook_icon;
         string bgSpriteName = base.transform.FindChild("Sprite_BG").GetComponent<UISprite>().spriteName;
